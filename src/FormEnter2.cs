@@ -345,7 +345,7 @@ namespace Scan.UI
             var file = (current).Rows[e.RowIndex].Cells[current.Name + "文件"].Value.ToString();
             var name = (current).Rows[e.RowIndex].Cells[current.Name + "姓名"].Value.ToString();
             int row = e.RowIndex;
-            var fromii = new FormViewer(currentToken, id, name, file, paper, parameter, saveFilePath, SaveFormat, imageStyle);
+            var fromii = new FormViewer(currentToken, id, name, file, paper, parameter, saveFilePath, SaveFormat, (int)imageStyle);
             fromii.ShowDialog();
             LoadNormalAndErrorData();
             // After reloading, the grid may hold fewer rows. The old row is selected again only if

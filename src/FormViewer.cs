@@ -388,7 +388,7 @@ namespace Scan.UI
                 MessageBox.Show("已无下一条学生信息", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 // With no next record, every child control is disabled, the toolbar included. Only
                 // closing the form is left.
-                foreach (Control ctrl in this.Controls)
+                foreach (System.Windows.Forms.Control ctrl in this.Controls)
                 {
                     ctrl.Enabled = false;
                 }

@@ -1,0 +1,4 @@
+// FormRepeatViewer imports Scan.Verify; nothing in it is used.
+namespace Scan.Verify
+{
+}
