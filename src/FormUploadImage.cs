@@ -1,20 +1,159 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
+using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
+using Scan.DataAccess;
 using Scan.Model;
-using TwainDotNet;
 
 namespace Scan.UI
 {
-    /// <summary>Uploads the subjective crop images to the server.</summary>
+    /// <summary>
+    /// Uploads the subjective crop images to the server as soon as it is shown: for each row (columns
+    /// 考号, 图片 = ';'-joined crop file names, SavePath = their folder, templatePath when SavePath is
+    /// empty) every listed file, with a progress bar and a result message.
+    /// </summary>
     public class FormUploadImage : Form
     {
+        private readonly ServerDal serverDal;
+        private readonly DataTable data;
+        private readonly string templatePath;
 
+        private ProgressBar progressBar;
+        private Label lblMsg;
+        private Button btnClose;
+        private BackgroundWorker uploadWorker;
 
         public FormUploadImage(Token token, DataTable data, string templatePath)
         {
-            throw new NotImplementedException();
+            serverDal = new ServerDal(token);
+            this.data = data;
+            this.templatePath = templatePath ?? "";
+            InitializeComponent();
+            progressBar.Maximum = data.Rows.Count;
+        }
+
+        private void FormUploadImage_Shown(object sender, EventArgs e)
+        {
+            lblMsg.Text = string.Format("正在上传主观题图片 0/{0} ... ...", data.Rows.Count);
+            uploadWorker.RunWorkerAsync();
+        }
+
+        /// <summary>Result: images uploaded, files missing, uploads failed, the first error.</summary>
+        private void uploadWorker_DoWork(object sender, DoWorkEventArgs e)
+        {
+            int uploaded = 0, missing = 0, failed = 0;
+            string firstError = "";
+            for (int i = 0; i < data.Rows.Count; i++)
+            {
+                DataRow row = data.Rows[i];
+                string folder = row["SavePath"].ToString();
+                if (folder.Length == 0) folder = templatePath;
+                foreach (string name in row["图片"].ToString().Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    string file = Path.Combine(folder, name);
+                    if (!File.Exists(file))
+                    {
+                        missing++;
+                        continue;
+                    }
+                    try
+                    {
+                        serverDal.UploadImage(row["考号"].ToString(), Path.GetFileName(name), File.ReadAllBytes(file));
+                        uploaded++;
+                    }
+                    catch (Exception ex)
+                    {
+                        if (failed++ == 0) firstError = ex.Message;
+                    }
+                }
+                uploadWorker.ReportProgress(i + 1);
+            }
+            e.Result = new object[] { uploaded, missing, failed, firstError };
+        }
+
+        private void uploadWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
+        {
+            progressBar.Value = e.ProgressPercentage;
+            lblMsg.Text = string.Format("正在上传主观题图片 {0}/{1} ... ...", e.ProgressPercentage, data.Rows.Count);
+        }
+
+        private void uploadWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            var result = (object[])e.Result;
+            lblMsg.Text = string.Format("上传完成：图片 {0} 张，缺少文件 {1} 个，失败 {2} 个", result[0], result[1], result[2]);
+            if ((int)result[2] > 0)
+            {
+                lblMsg.Text += "（" + result[3] + "）";
+            }
+            btnClose.Enabled = true;
+        }
+
+        private void btnClose_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void FormUploadImage_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            // The window stays until the upload has finished.
+            e.Cancel = uploadWorker.IsBusy;
+        }
+
+        private void InitializeComponent()
+        {
+            progressBar = new ProgressBar();
+            lblMsg = new Label();
+            btnClose = new Button();
+            uploadWorker = new BackgroundWorker();
+            SuspendLayout();
+            // 
+            // progressBar
+            // 
+            progressBar.Location = new Point(20, 20);
+            progressBar.Name = "progressBar";
+            progressBar.Size = new Size(420, 25);
+            // 
+            // lblMsg
+            // 
+            lblMsg.Location = new Point(20, 55);
+            lblMsg.Name = "lblMsg";
+            lblMsg.Size = new Size(420, 50);
+            // 
+            // btnClose
+            // 
+            btnClose.Enabled = false;
+            btnClose.Location = new Point(360, 110);
+            btnClose.Name = "btnClose";
+            btnClose.Size = new Size(80, 30);
+            btnClose.Text = "关闭";
+            btnClose.Click += btnClose_Click;
+            // 
+            // uploadWorker
+            // 
+            uploadWorker.WorkerReportsProgress = true;
+            uploadWorker.DoWork += uploadWorker_DoWork;
+            uploadWorker.ProgressChanged += uploadWorker_ProgressChanged;
+            uploadWorker.RunWorkerCompleted += uploadWorker_RunWorkerCompleted;
+            // 
+            // FormUploadImage
+            // 
+            ClientSize = new Size(460, 155);
+            Controls.Add(progressBar);
+            Controls.Add(lblMsg);
+            Controls.Add(btnClose);
+            Font = new Font("微软雅黑", 10.5F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134)));
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MaximizeBox = false;
+            MinimizeBox = false;
+            Name = "FormUploadImage";
+            StartPosition = FormStartPosition.CenterParent;
+            Text = "上传主观题";
+            Shown += FormUploadImage_Shown;
+            FormClosing += FormUploadImage_FormClosing;
+            ResumeLayout(false);
         }
     }
 }
