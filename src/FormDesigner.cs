@@ -84,6 +84,7 @@ namespace Scan.UI
             else
             {
                 tab.Init(template.Count, template.Size, bitmaps);
+                paper = tab.Paper;
             }
             LoadTree();
         }
@@ -323,7 +324,7 @@ namespace Scan.UI
                         .Length; //记录外框个数			
                 var formSetting = FormNumber.Instance(count, numCount);
                 if (formSetting.ShowDialog() != DialogResult.OK) return;
-                objCount = formSetting.Offset;
+                numCount = formSetting.Offset;
                 // The inner and outer guide frames are removed and replaced by the generated grid
                 // of cells.
                 tab.SelectedPaintBox.Graphs.Remove(minGraph);

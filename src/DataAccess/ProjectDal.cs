@@ -1,11 +1,11 @@
-using System;
-using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
+using MySqlConnector;
 using Scan.Model;
 
 namespace Scan.DataAccess
 {
-    /// <summary>Project data.</summary>
+    /// <summary>Projects of the exam server, for the login window.</summary>
     public class ProjectDal
     {
         private readonly Token token;
@@ -15,6 +15,16 @@ namespace Scan.DataAccess
             this.token = token;
         }
 
-
+        /// <summary>The server's projects: Id, Name.</summary>
+        public DataTable GetProjects()
+        {
+            var data = new DataTable();
+            using (var adapter = new MySqlDataAdapter("SELECT Id, Name FROM project ORDER BY Id",
+                       ConfigurationManager.ConnectionStrings["Server"].ConnectionString))
+            {
+                adapter.Fill(data);
+            }
+            return data;
+        }
     }
 }

@@ -15,6 +15,11 @@ namespace Scan.DataAccess
             this.token = token;
         }
 
+        public DataTable GetStudents(string keyword)
+        {
+            throw new NotImplementedException();
+        }
+
 
     }
 }
