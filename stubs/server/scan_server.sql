@@ -1,5 +1,7 @@
 -- Stand-in for the exam server, which can't be had here: the tables that ServerDal reads and
--- writes, in the MariaDB database scan_server. Tries and tests put their own rows into it.
+-- writes, in the MariaDB database scan_server. Tries and tests put their own rows into it; an image
+-- can be put in as root with e.g.
+--   INSERT INTO error_image (RecordId, PageIndex, FileName, Image) VALUES (1, 1, 'A1.jpg', LOAD_FILE('/tmp/A1.jpg'));
 CREATE DATABASE IF NOT EXISTS scan_server DEFAULT CHARACTER SET utf8mb4;
 CREATE USER IF NOT EXISTS 'scan'@'localhost' IDENTIFIED BY 'scan';
 CREATE USER IF NOT EXISTS 'scan'@'127.0.0.1' IDENTIFIED BY 'scan';
