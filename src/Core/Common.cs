@@ -1,20 +1,72 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 
 namespace Scan.Core
 {
     /// <summary>File helpers for folder entry.</summary>
     public static class Common
     {
+        /// <summary>Image file extensions that entry reads.</summary>
+        private static readonly string[] ImageExtensions = { ".tif", ".tiff", ".png", ".jpg", ".jpeg" };
+
+        /// <summary>
+        /// 读取文件夹及其子文件夹中的图片，按文件夹放入 bag（每个文件夹内按文件名即扫描顺序）；
+        /// 没有图片或某文件夹图片数不是每份页数的整数倍时返回 false，flag 为 true 时提示
+        /// </summary>
         public static bool FileStrings(this string folder, int pagesPerSheet, ref Dictionary<string, List<string>> bag, bool flag)
         {
-            throw new NotImplementedException();
+            if (bag == null) bag = new Dictionary<string, List<string>>();
+            if (!Directory.Exists(folder))
+            {
+                return Fail("文件夹不存在：" + folder, flag);
+            }
+            var folders = new List<string> { folder };
+            folders.AddRange(Directory.GetDirectories(folder, "*", SearchOption.AllDirectories)
+                .OrderBy(x => x, StringComparer.OrdinalIgnoreCase));
+            foreach (var dir in folders)
+            {
+                var files = Directory.GetFiles(dir)
+                    .Where(x => ImageExtensions.Contains(Path.GetExtension(x).ToLowerInvariant()))
+                    .OrderBy(x => x, StringComparer.OrdinalIgnoreCase)
+                    .ToList();
+                if (files.Count == 0) continue;
+                if (files.Count % pagesPerSheet != 0)
+                {
+                    return Fail(string.Format("文件夹 {0} 中有 {1} 张图片，不是每份 {2} 页的整数倍", dir, files.Count, pagesPerSheet), flag);
+                }
+                bag[dir] = files;
+            }
+            if (bag.Count == 0)
+            {
+                return Fail("文件夹中没有图片文件（tif、png、jpg）", flag);
+            }
+            return true;
         }
 
+        /// <summary>
+        /// 按顺序每 pagesPerSheet 个文件分为一份；键为 -1、-2 ...（小于等于 0 表示新记录）
+        /// </summary>
         public static ConcurrentDictionary<int, string[]> FilterImageBag(this List<string> files, int pagesPerSheet)
         {
-            throw new NotImplementedException();
+            var bag = new ConcurrentDictionary<int, string[]>();
+            for (var i = 0; i * pagesPerSheet < files.Count; i++)
+            {
+                bag[-(i + 1)] = files.Skip(i * pagesPerSheet).Take(pagesPerSheet).ToArray();
+            }
+            return bag;
+        }
+
+        private static bool Fail(string message, bool flag)
+        {
+            if (flag)
+            {
+                MessageBox.Show(message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            }
+            return false;
         }
     }
 }

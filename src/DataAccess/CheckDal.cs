@@ -15,9 +15,12 @@ namespace Scan.DataAccess
             this.token = token;
         }
 
+        /// <summary>
+        /// 当前科目的模板记录，没有时为空模板
+        /// </summary>
         public Template CurrentTemplate()
         {
-            throw new NotImplementedException();
+            return new TemplateDal(token).GetModel();
         }
     }
 }
