@@ -14,8 +14,8 @@ namespace Scan.Core
         private static readonly string[] ImageExtensions = { ".tif", ".tiff", ".png", ".jpg", ".jpeg" };
 
         /// <summary>
-        /// 读取文件夹及其子文件夹中的图片，按文件夹放入 bag（每个文件夹内按文件名即扫描顺序）；
-        /// 没有图片或某文件夹图片数不是每份页数的整数倍时返回 false，flag 为 true 时提示
+        /// 读取文件夹中的图片（按文件名即扫描顺序）放入 bag，键为文件夹；
+        /// 没有图片或图片数不是每份页数的整数倍时返回 false，flag 为 true 时提示
         /// </summary>
         public static bool FileStrings(this string folder, int pagesPerSheet, ref Dictionary<string, List<string>> bag, bool flag)
         {
@@ -24,26 +24,19 @@ namespace Scan.Core
             {
                 return Fail("文件夹不存在：" + folder, flag);
             }
-            var folders = new List<string> { folder };
-            folders.AddRange(Directory.GetDirectories(folder, "*", SearchOption.AllDirectories)
-                .OrderBy(x => x, StringComparer.OrdinalIgnoreCase));
-            foreach (var dir in folders)
-            {
-                var files = Directory.GetFiles(dir)
-                    .Where(x => ImageExtensions.Contains(Path.GetExtension(x).ToLowerInvariant()))
-                    .OrderBy(x => x, StringComparer.OrdinalIgnoreCase)
-                    .ToList();
-                if (files.Count == 0) continue;
-                if (files.Count % pagesPerSheet != 0)
-                {
-                    return Fail(string.Format("文件夹 {0} 中有 {1} 张图片，不是每份 {2} 页的整数倍", dir, files.Count, pagesPerSheet), flag);
-                }
-                bag[dir] = files;
-            }
-            if (bag.Count == 0)
+            var files = Directory.GetFiles(folder)
+                .Where(x => ImageExtensions.Contains(Path.GetExtension(x).ToLowerInvariant()))
+                .OrderBy(x => x, StringComparer.OrdinalIgnoreCase)
+                .ToList();
+            if (files.Count == 0)
             {
                 return Fail("文件夹中没有图片文件（tif、png、jpg）", flag);
             }
+            if (files.Count % pagesPerSheet != 0)
+            {
+                return Fail(string.Format("文件夹中有 {0} 张图片，不是每份 {1} 页的整数倍", files.Count, pagesPerSheet), flag);
+            }
+            bag[folder] = files;
             return true;
         }
 
