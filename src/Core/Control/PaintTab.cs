@@ -80,6 +80,7 @@ namespace Scan.Core.Control
         public void Distinguish(Parameter parameter)
         {
             var pages = TabPages.Cast<PaintPage>().ToArray();
+            if (pages.Length == 0) return;
             if (source != null)
             {
                 Paper = source.Clone();
