@@ -67,6 +67,7 @@ namespace Scan.Model
         {
             foreach (var pair in other.Rect)
                 Rect[pair.Key] = pair.Value;
+            ChooseIndex = System.Math.Max(ChooseIndex, other.ChooseIndex);
             if (Result != null)
                 Mark();
         }
