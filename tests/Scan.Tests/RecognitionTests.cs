@@ -133,4 +133,23 @@ public class RecognitionTests
         Assert.Equal(new RectangleF(205, 180, 60, 60), point.RectangleF);
         Assert.Equal(new RectangleF(605, 480, 160, 70), mark.RectangleF);
     }
+
+    [Fact]
+    public void ScannedPagesSaveAsTiffAndTemplateImagesRoundTripThroughBase64()
+    {
+        var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "recog_" + Guid.NewGuid().ToString("N") + ".tif");
+        using (var sheet = SheetFactory.Sheet("0907", new[] { "A", "", "", "", "" }))
+        {
+            foreach (var compress in new[] { true, false })
+            {
+                sheet.SaveWithCompress(file, compress);
+                var saved = new Image<Gray, byte>(file);
+                Assert.Equal("0907", Recognizer.Recognize(Load(), new Parameter(), new[] { saved }).Code);
+            }
+            var stored = ImageTool.Base64StringToImage(ImageTool.ImgToBase64String(sheet, System.Drawing.Imaging.ImageFormat.Tiff));
+            Assert.Equal(sheet.Size, stored.Size);
+            Assert.Equal("0907", Recognizer.Recognize(Load(), new Parameter(), Pages(stored)).Code);
+        }
+        System.IO.File.Delete(file);
+    }
 }
