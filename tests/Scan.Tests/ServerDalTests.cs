@@ -15,11 +15,6 @@ namespace Scan.Tests
     /// <summary>ServerDal against scan_server and the local store (ProjectId 911, SubjectId 9101-9199).</summary>
     public class ServerDalTests : IDisposable
     {
-        private const string EnterTable = "CREATE TABLE IF NOT EXISTS enter_9101 (id INT AUTO_INCREMENT PRIMARY KEY, " +
-            "ExamCode VARCHAR(50) NOT NULL DEFAULT '', Name VARCHAR(100) NOT NULL DEFAULT '', AB VARCHAR(10) NOT NULL DEFAULT '', " +
-            "Path VARCHAR(2000) NOT NULL DEFAULT '', SavePath VARCHAR(500) NOT NULL DEFAULT '', Flag INT NOT NULL DEFAULT 0, " +
-            "ResultMsg VARCHAR(500) NOT NULL DEFAULT '', obj_1 VARCHAR(20), CreateTime DATETIME DEFAULT CURRENT_TIMESTAMP)";
-
         private readonly string dir = Path.Combine(Path.GetTempPath(), "ServerDalTests_" + Guid.NewGuid().ToString("N"));
 
         public ServerDalTests()
@@ -41,7 +36,8 @@ namespace Scan.Tests
                           "DELETE FROM answer_key WHERE SubjectId BETWEEN 9101 AND 9199; DELETE FROM result_objective WHERE SubjectId BETWEEN 9101 AND 9199; " +
                           "DELETE FROM result_image WHERE SubjectId BETWEEN 9101 AND 9199; DELETE FROM client_version WHERE ProjectId=911;");
             Sql("Scan", "DELETE FROM student WHERE ProjectId=911; DELETE FROM special_student WHERE SubjectId BETWEEN 9101 AND 9199; " +
-                        "DELETE FROM answer WHERE SubjectId BETWEEN 9101 AND 9199; DROP TABLE IF EXISTS enter_9101;");
+                        "DELETE FROM answer WHERE SubjectId BETWEEN 9101 AND 9199; DELETE FROM template WHERE SubjectId BETWEEN 9101 AND 9199; " +
+                        "DROP TABLE IF EXISTS enter_9101; DROP TABLE IF EXISTS enter_9102;");
         }
 
         private static Token Token(int subjectId)
@@ -82,9 +78,10 @@ namespace Scan.Tests
             Sql("Server", "INSERT INTO error_image (RecordId, PageIndex, FileName, Image) " +
                           "SELECT Id, 1, 'A1.png', @p0 FROM error_record WHERE SubjectId=9101 AND ExamCode='0001'", page);
             Sql("Scan", "INSERT INTO student (ProjectId, ExamCode, Name) VALUES (911, '9999', '旧学生'); " +
-                        "INSERT INTO special_student (SubjectId, ExamCode, Flag) VALUES (9101, '9999', 1); " + EnterTable);
+                        "INSERT INTO special_student (SubjectId, ExamCode, Flag) VALUES (9101, '9999', 1)");
             var token = Token(9101);
             var dal = new ServerDal(token);
+            new EnterDal(token).InitTable(SheetFactory.Template());
 
             dal.LoadStudent("1.0.0");
             dal.LoadError();
@@ -108,6 +105,30 @@ namespace Scan.Tests
             Assert.Equal(page, File.ReadAllBytes(local.Rows[0]["Path"].ToString()));
             Assert.EndsWith(".png", local.Rows[0]["Path"].ToString());
             Assert.Equal(new object[] { "李四", "", -1, "服务端异常卷" }, new[] { local.Rows[1][1], local.Rows[1][2], local.Rows[1][3], local.Rows[1][4] });
+        }
+
+        [Fact]
+        public void ScanRecordsOfTheSubjectComeIntoTheLocalTableWithAndWithoutImages()
+        {
+            Sql("Scan", "INSERT INTO template (SubjectId, Context, Path) VALUES (9102, @p0, @p1); " +
+                        "INSERT INTO student (ProjectId, ExamCode, Name) VALUES (911, '0001', '张三')",
+                Newtonsoft.Json.JsonConvert.SerializeObject(SheetFactory.Template()), dir);
+            Sql("Server", "INSERT INTO scan_record (ProjectId, SubjectId, ExamCode, AB, Answers, Flag, ResultMsg) VALUES " +
+                          "(911, 9102, '0001', 'A', 'A,B,C,D,AB', 0, ''), (911, 9102, '0002', '', 'A,,#', -2, '第3题未识别'), (911, 9103, '0003', '', 'A', 0, '')");
+            Sql("Server", "INSERT INTO scan_image (RecordId, PageIndex, FileName, Image) SELECT Id, 1, 'A1.jpg', @p0 FROM scan_record WHERE ExamCode='0001' AND ProjectId=911",
+                new byte[] { 7, 7 });
+            var dal = new ServerDal(Token(9102));
+
+            dal.GetScanInfo(2, false);
+            DataTable local = Sql("Scan", "SELECT ExamCode, Name, Path, Flag, obj_1, obj_5 FROM enter_9102");
+            Assert.Equal(new object[] { "0001", "张三", "", 0, "A", "AB" }, local.Rows.Cast<DataRow>().Single().ItemArray);
+
+            dal.GetScanInfo(0, true);
+            local = Sql("Scan", "SELECT ExamCode, Path, Flag, ResultMsg, obj_2, obj_3 FROM enter_9102 ORDER BY ExamCode");
+            Assert.Equal(2, local.Rows.Count);
+            Assert.StartsWith(Path.Combine(dir, "Picture_Server", "tester_911_9102", "scan_"), local.Rows[0]["Path"].ToString());
+            Assert.Equal(new byte[] { 7, 7 }, File.ReadAllBytes(local.Rows[0]["Path"].ToString()));
+            Assert.Equal(new object[] { "0002", "", -2, "第3题未识别", "", "#" }, local.Rows[1].ItemArray);
         }
 
         [Fact]
