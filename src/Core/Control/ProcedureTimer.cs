@@ -6,5 +6,11 @@ namespace Scan.Core.Control
     public class ProcedureTimer : Timer
     {
         public event ElapsedEventHandler ProcedureElapsed;
+
+        public ProcedureTimer()
+        {
+            // Elapsed already runs on SynchronizingObject's thread when one is set.
+            Elapsed += (sender, e) => ProcedureElapsed?.Invoke(this, e);
+        }
     }
 }
