@@ -100,17 +100,19 @@ namespace Scan.Core.Control
             CellMouseDoubleClick?.Invoke(GridView, e);
         }
 
-        private void GridView_MouseUp(object sender, MouseEventArgs e)
+        private void GridView_MouseDown(object sender, MouseEventArgs e)
         {
-            if (e.Button != MouseButtons.Right || ContextMenuStrip == null) return;
-            // A right click on a row outside the selection selects that row, so the menu acts on it.
+            // The right click itself reaches the pager as a context-menu message from the inner
+            // grid (Windows and Mono both pass it to the parent), so the pager's ContextMenuStrip
+            // opens with the pager as its SourceControl. Here a right click on a row outside the
+            // selection selects that row, so the menu acts on it.
+            if (e.Button != MouseButtons.Right) return;
             var hit = GridView.HitTest(e.X, e.Y);
             if (hit.RowIndex >= 0 && !GridView.Rows[hit.RowIndex].Selected)
             {
                 GridView.ClearSelection();
                 GridView.Rows[hit.RowIndex].Selected = true;
             }
-            ContextMenuStrip.Show(this, new Point(GridView.Left + e.X, GridView.Top + e.Y));
         }
 
         private void InitializeComponent()
@@ -136,7 +138,7 @@ namespace Scan.Core.Control
             GridView.RowHeadersWidth = 30;
             GridView.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             GridView.CellMouseDoubleClick += GridView_CellMouseDoubleClick;
-            GridView.MouseUp += GridView_MouseUp;
+            GridView.MouseDown += GridView_MouseDown;
             // 
             // buttons
             // 
