@@ -48,13 +48,18 @@ public class ControlsTests
             Assert.Equal("f1.tif", grid.Rows[0].Cells["dgvError文件"].Value);
             Assert.Equal(new[] { "dgvErrorId", "dgvError文件", "dgvError姓名" },
                 grid.Columns.Cast<DataGridViewColumn>().Select(x => x.Name));
+            // A reload of the same page (the entry screen's timer) keeps the selection.
+            grid.ClearSelection();
+            grid.Rows[3].Selected = true;
+            pager.LoadingData();
+            Assert.Equal(new[] { 3 }, grid.SelectedRows.Cast<DataGridViewRow>().Select(x => x.Index));
 
             button("下一页").PerformClick();
             button("末页").PerformClick();
             Assert.Equal(5, grid.Rows.Count);
             Assert.Equal(41, grid.Rows[0].Cells["dgvErrorId"].Value);
             button("上一页").PerformClick();
-            Assert.Equal(new[] { 1, 2, 3, 2 }, asked);
+            Assert.Equal(new[] { 1, 1, 2, 3, 2 }, asked);
 
             // Rows deleted elsewhere: the current page (2) is past the end and clamps to the last.
             total = 12;

@@ -23,6 +23,8 @@ namespace Scan.Core.Control
         private Button btnNext;
         private Button btnLast;
         private Label lbPage;
+        /// <summary>Page bound last, 0 before the first load.</summary>
+        private int shownPage;
 
         public GridViewPager()
         {
@@ -56,15 +58,19 @@ namespace Scan.Core.Control
             }
             TotalCount = total;
             PageCount = pages;
-            Bind(data);
+            Bind(data, PageIndex == shownPage);
+            shownPage = PageIndex;
             lbPage.Text = string.Format("第 {0}/{1} 页 共 {2} 条", PageIndex, PageCount, TotalCount);
             btnFirst.Enabled = btnPrev.Enabled = PageIndex > 1;
             btnNext.Enabled = btnLast.Enabled = PageIndex < PageCount;
         }
 
-        private void Bind(DataTable data)
+        /// <summary>Binds data; keep: the same page again, its scroll position and selection stay.</summary>
+        private void Bind(DataTable data, bool keep)
         {
-            var first = GridView.FirstDisplayedScrollingRowIndex;
+            // The entry screen's timer reloads the page every second while scanning.
+            var first = keep ? GridView.FirstDisplayedScrollingRowIndex : 0;
+            var selected = keep ? GridView.SelectedRows.Cast<DataGridViewRow>().Select(x => x.Index).ToArray() : new int[0];
             if (data != null)
             {
                 var names = data.Columns.Cast<DataColumn>().Select(x => GridView.Name + x.ColumnName).ToArray();
@@ -86,6 +92,11 @@ namespace Scan.Core.Control
                 }
             }
             GridView.DataSource = data;
+            if (selected.Length > 0)
+            {
+                GridView.ClearSelection();
+                foreach (var index in selected.Where(x => x < GridView.Rows.Count)) GridView.Rows[index].Selected = true;
+            }
             if (first > 0 && first < GridView.Rows.Count) GridView.FirstDisplayedScrollingRowIndex = first;
         }
 

@@ -76,7 +76,6 @@ namespace Scan.Core.Control
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterScreen;
             Text = "请稍候";
-            TopMost = true;
             Shown += LoadingControl_Shown;
             ResumeLayout(false);
         }
