@@ -47,7 +47,7 @@ namespace Scan.Core.Control
         {
             // Started only once the box has a handle, so the BeginInvoke that closes it has a target.
             if (!Modal) return;
-            AsynResult = work == null ? Task.FromResult(0) : Task.Factory.StartNew(work);
+            AsynResult = work == null ? Task.FromResult(0) : Task.Run(work);
             AsynResult.ContinueWith(t => BeginInvoke(new Action(Close)));
         }
 
