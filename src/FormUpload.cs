@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Scan.DataAccess;
 using Scan.Model;
@@ -22,7 +22,7 @@ namespace Scan.UI
         private ProgressBar progressBar;
         private Label lblMsg;
         private Button btnClose;
-        private BackgroundWorker uploadWorker;
+        private bool uploading;
 
         public FormUpload(Token token, int subjectId, DataTable data)
         {
@@ -36,11 +36,12 @@ namespace Scan.UI
         private void FormUpload_Shown(object sender, EventArgs e)
         {
             lblMsg.Text = string.Format("正在上传客观题 0/{0} ... ...", data.Rows.Count);
-            uploadWorker.RunWorkerAsync();
+            uploading = true;
+            Task.Run(() => Upload());
         }
 
-        /// <summary>Uploads row by row; a failed row is counted and the rest go on. Result: the failures and the first error.</summary>
-        private void uploadWorker_DoWork(object sender, DoWorkEventArgs e)
+        /// <summary>Uploads row by row; a failed row is counted and the rest go on.</summary>
+        private void Upload()
         {
             int failed = 0;
             string firstError = "";
@@ -54,24 +55,24 @@ namespace Scan.UI
                 {
                     if (failed++ == 0) firstError = ex.Message;
                 }
-                uploadWorker.ReportProgress(i + 1);
+                int done = i + 1;
+                BeginInvoke(new Action(() => ShowProgress(done)));
             }
-            e.Result = new object[] { failed, firstError };
+            BeginInvoke(new Action(() => ShowResult(failed, firstError)));
         }
 
-        private void uploadWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
+        private void ShowProgress(int done)
         {
-            progressBar.Value = e.ProgressPercentage;
-            lblMsg.Text = string.Format("正在上传客观题 {0}/{1} ... ...", e.ProgressPercentage, data.Rows.Count);
+            progressBar.Value = done;
+            lblMsg.Text = string.Format("正在上传客观题 {0}/{1} ... ...", done, data.Rows.Count);
         }
 
-        private void uploadWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void ShowResult(int failed, string firstError)
         {
-            var result = (object[])e.Result;
-            int failed = (int)result[0];
+            uploading = false;
             lblMsg.Text = failed == 0
                               ? string.Format("上传完成：共 {0} 条", data.Rows.Count)
-                              : string.Format("上传结束：成功 {0} 条，失败 {1} 条（{2}）", data.Rows.Count - failed, failed, result[1]);
+                              : string.Format("上传结束：成功 {0} 条，失败 {1} 条（{2}）", data.Rows.Count - failed, failed, firstError);
             btnClose.Enabled = true;
         }
 
@@ -83,7 +84,7 @@ namespace Scan.UI
         private void FormUpload_FormClosing(object sender, FormClosingEventArgs e)
         {
             // The window stays until the upload has finished.
-            e.Cancel = uploadWorker.IsBusy;
+            e.Cancel = uploading;
         }
 
         private void InitializeComponent()
@@ -91,7 +92,6 @@ namespace Scan.UI
             progressBar = new ProgressBar();
             lblMsg = new Label();
             btnClose = new Button();
-            uploadWorker = new BackgroundWorker();
             SuspendLayout();
             // 
             // progressBar
@@ -114,13 +114,6 @@ namespace Scan.UI
             btnClose.Size = new Size(80, 30);
             btnClose.Text = "关闭";
             btnClose.Click += btnClose_Click;
-            // 
-            // uploadWorker
-            // 
-            uploadWorker.WorkerReportsProgress = true;
-            uploadWorker.DoWork += uploadWorker_DoWork;
-            uploadWorker.ProgressChanged += uploadWorker_ProgressChanged;
-            uploadWorker.RunWorkerCompleted += uploadWorker_RunWorkerCompleted;
             // 
             // FormUpload
             // 

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Scan.DataAccess;
 using Scan.Model;
@@ -24,7 +24,7 @@ namespace Scan.UI
         private ProgressBar progressBar;
         private Label lblMsg;
         private Button btnClose;
-        private BackgroundWorker uploadWorker;
+        private bool uploading;
 
         public FormUploadImage(Token token, DataTable data, string templatePath)
         {
@@ -38,11 +38,12 @@ namespace Scan.UI
         private void FormUploadImage_Shown(object sender, EventArgs e)
         {
             lblMsg.Text = string.Format("正在上传主观题图片 0/{0} ... ...", data.Rows.Count);
-            uploadWorker.RunWorkerAsync();
+            uploading = true;
+            Task.Run(() => Upload());
         }
 
-        /// <summary>Result: images uploaded, files missing, uploads failed, the first error.</summary>
-        private void uploadWorker_DoWork(object sender, DoWorkEventArgs e)
+        /// <summary>Uploads the listed files row by row, counting missing files and failed uploads.</summary>
+        private void Upload()
         {
             int uploaded = 0, missing = 0, failed = 0;
             string firstError = "";
@@ -69,24 +70,25 @@ namespace Scan.UI
                         if (failed++ == 0) firstError = ex.Message;
                     }
                 }
-                uploadWorker.ReportProgress(i + 1);
+                int done = i + 1;
+                BeginInvoke(new Action(() => ShowProgress(done)));
             }
-            e.Result = new object[] { uploaded, missing, failed, firstError };
+            BeginInvoke(new Action(() => ShowResult(uploaded, missing, failed, firstError)));
         }
 
-        private void uploadWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
+        private void ShowProgress(int done)
         {
-            progressBar.Value = e.ProgressPercentage;
-            lblMsg.Text = string.Format("正在上传主观题图片 {0}/{1} ... ...", e.ProgressPercentage, data.Rows.Count);
+            progressBar.Value = done;
+            lblMsg.Text = string.Format("正在上传主观题图片 {0}/{1} ... ...", done, data.Rows.Count);
         }
 
-        private void uploadWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void ShowResult(int uploaded, int missing, int failed, string firstError)
         {
-            var result = (object[])e.Result;
-            lblMsg.Text = string.Format("上传完成：图片 {0} 张，缺少文件 {1} 个，失败 {2} 个", result[0], result[1], result[2]);
-            if ((int)result[2] > 0)
+            uploading = false;
+            lblMsg.Text = string.Format("上传完成：图片 {0} 张，缺少文件 {1} 个，失败 {2} 个", uploaded, missing, failed);
+            if (failed > 0)
             {
-                lblMsg.Text += "（" + result[3] + "）";
+                lblMsg.Text += "（" + firstError + "）";
             }
             btnClose.Enabled = true;
         }
@@ -99,7 +101,7 @@ namespace Scan.UI
         private void FormUploadImage_FormClosing(object sender, FormClosingEventArgs e)
         {
             // The window stays until the upload has finished.
-            e.Cancel = uploadWorker.IsBusy;
+            e.Cancel = uploading;
         }
 
         private void InitializeComponent()
@@ -107,7 +109,6 @@ namespace Scan.UI
             progressBar = new ProgressBar();
             lblMsg = new Label();
             btnClose = new Button();
-            uploadWorker = new BackgroundWorker();
             SuspendLayout();
             // 
             // progressBar
@@ -130,13 +131,6 @@ namespace Scan.UI
             btnClose.Size = new Size(80, 30);
             btnClose.Text = "关闭";
             btnClose.Click += btnClose_Click;
-            // 
-            // uploadWorker
-            // 
-            uploadWorker.WorkerReportsProgress = true;
-            uploadWorker.DoWork += uploadWorker_DoWork;
-            uploadWorker.ProgressChanged += uploadWorker_ProgressChanged;
-            uploadWorker.RunWorkerCompleted += uploadWorker_RunWorkerCompleted;
             // 
             // FormUploadImage
             // 

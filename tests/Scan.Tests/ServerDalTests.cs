@@ -12,7 +12,14 @@ using Xunit;
 
 namespace Scan.Tests
 {
+    /// <summary>Runs alone: its windows would show up in other tests' Application.OpenForms.</summary>
+    [CollectionDefinition("ServerDal", DisableParallelization = true)]
+    public class ServerDalCollection
+    {
+    }
+
     /// <summary>ServerDal against scan_server and the local store (ProjectId 911, SubjectId 9101-9199).</summary>
+    [Collection("ServerDal")]
     public class ServerDalTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "ServerDalTests_" + Guid.NewGuid().ToString("N"));
