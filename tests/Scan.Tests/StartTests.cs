@@ -5,6 +5,9 @@ using MySqlConnector;
 using Scan.UI;
 using Xunit;
 
+// The tests open WinForms windows and share one database: they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Scan.Tests
 {
     public class StartTests
