@@ -22,8 +22,8 @@ namespace Scan.Core.Control
 
         public PaintBox()
         {
-            DoubleBuffered = true;
-            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.OptimizedDoubleBuffer, true);
+            // No double buffering: under Mono a buffered control stays blank until its size changes.
+            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint, true);
         }
 
         public Image<Gray, byte> OriginalImage { get; private set; }
