@@ -75,6 +75,15 @@ public class ControlsTests
                 System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
                 .Invoke(grid, new object[] { args });
             Assert.Same(grid, doubleClickSender);
+
+            // A right click on a selected row keeps all selected rows for the context menu.
+            grid.ClearSelection();
+            grid.Rows[1].Selected = grid.Rows[2].Selected = true;
+            var cell = grid.GetCellDisplayRectangle(1, 2, false);
+            typeof(DataGridView).GetMethod("OnMouseDown",
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Right, 1, cell.X + 2, cell.Y + 2, 0) });
+            Assert.Equal(new[] { 1, 2 }, grid.SelectedRows.Cast<DataGridViewRow>().Select(x => x.Index).OrderBy(x => x));
         }
     }
 

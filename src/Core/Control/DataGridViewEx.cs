@@ -1,4 +1,5 @@
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Scan.Core.Control
@@ -12,6 +13,17 @@ namespace Scan.Core.Control
         public DataGridViewEx()
         {
             DoubleBuffered = true;
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            // Mono moves the selection to the clicked row on a right click as well; Windows keeps
+            // it, so a right click on a selected row keeps all selected rows for the context menu.
+            var selected = e.Button == MouseButtons.Right ? SelectedRows.Cast<DataGridViewRow>().ToArray() : new DataGridViewRow[0];
+            base.OnMouseDown(e);
+            var row = HitTest(e.X, e.Y).RowIndex;
+            if (!selected.Any(x => x.Index == row)) return;
+            foreach (var item in selected) item.Selected = true;
         }
     }
 }
