@@ -93,6 +93,7 @@ namespace Scan.DataAccess
             var result = Recognizer.Recognize(paper, parameter, images);
             var code = result.Code ?? "";
             var msg = result.ResultMsg ?? "";
+            var flag = msg.Length == 0 ? CodeFlag(code, id, out msg) : -2;
             var values = new Dictionary<string, object>
             {
                 { "ExamCode", code },
@@ -100,7 +101,7 @@ namespace Scan.DataAccess
                 { "AB", result.AB ?? "" },
                 { "Path", string.Join(";", files) },
                 { "SavePath", saveFilePath },
-                { "Flag", msg.Length == 0 ? 0 : -2 },
+                { "Flag", flag },
                 { "ResultMsg", msg }
             };
             foreach (var question in result.ObjectQuestion.Values)
@@ -411,6 +412,37 @@ namespace Scan.DataAccess
                          " FROM `" + Table + "`" + filter + " ORDER BY id LIMIT @Skip, @Take",
                 new MySqlParameter("@Skip", Math.Max(0, (pageIndex - 1) * pageSize)),
                 new MySqlParameter("@Take", pageSize));
+        }
+
+        /// <summary>
+        /// 按 EnterEndFix 的规则核对一份试卷的考号（不在考生名单 -4、特殊考生 -5、已有更早的记录 -3）：
+        /// 扫描时最后几份在结束核对之后才识别完，所以录入时先核对一次
+        /// </summary>
+        private int CodeFlag(string code, int id, out string msg)
+        {
+            msg = "";
+            if (code.Length == 0) return 0;
+            var notStudent = Scalar("SELECT EXISTS (SELECT 1 FROM student WHERE ProjectId = @ProjectId) " +
+                                    "AND NOT EXISTS (SELECT 1 FROM student WHERE ProjectId = @ProjectId AND ExamCode = @ExamCode)",
+                new MySqlParameter("@ProjectId", token.ProjectId), new MySqlParameter("@ExamCode", code));
+            if (Convert.ToInt32(notStudent) == 1)
+            {
+                msg = MsgNotStudent;
+                return -4;
+            }
+            if (Scalar("SELECT 1 FROM special_student WHERE SubjectId = @SubjectId AND ExamCode = @ExamCode LIMIT 1",
+                    new MySqlParameter("@SubjectId", token.SubjectId), new MySqlParameter("@ExamCode", code)) != null)
+            {
+                msg = MsgSpecial;
+                return -5;
+            }
+            if (Scalar("SELECT 1 FROM `" + Table + "` WHERE Flag >= 0 AND ExamCode = @ExamCode AND (@Id <= 0 OR id < @Id) LIMIT 1",
+                    new MySqlParameter("@ExamCode", code), new MySqlParameter("@Id", id)) != null)
+            {
+                msg = MsgRepeated;
+                return -3;
+            }
+            return 0;
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ internal static class LocalDb
     /// <summary>Drops the result tables and deletes the rows that these tests make.</summary>
     public static void Clean()
     {
-        foreach (var id in new[] { 9010, 9011, 9012, 9013, 9020 }) Run("DROP TABLE IF EXISTS enter_" + id);
+        foreach (var id in new[] { 9010, 9011, 9012, 9013, 9014, 9020 }) Run("DROP TABLE IF EXISTS enter_" + id);
         foreach (var table in new[] { "template", "special_student", "answer" })
             Run("DELETE FROM " + table + " WHERE SubjectId BETWEEN 9001 AND 9099");
         Run("DELETE FROM student WHERE ProjectId = 901");
@@ -224,6 +224,22 @@ public class EnterDalTests : IDisposable
         Assert.Equal("AB", normal["obj_5"]);
         var export = dal.GetNormalExport(9012).Rows[0];
         Assert.True(File.Exists(Path.Combine(export["SavePath"].ToString(), export["sub_1"].ToString())));
+    }
+
+    [Fact]
+    public void ScannedSheetIsCheckedWithoutTheEndFix()
+    {
+        // FormEnter's scan worker enters the last sheets after the scanner's end ran EnterEndFix.
+        LocalDb.Start("1001:张三");
+        var folder = LocalDb.Sheets("scan", "01.png=1001", "02.png=1001", "03.png=1009");
+        var dal = new EnterDal(LocalDb.Token(9014));
+        dal.InitTable(SheetFactory.Template());
+        foreach (var file in Directory.GetFiles(folder).OrderBy(x => x))
+            dal.Enter(SheetFactory.Template(), new Parameter(), new[] { file }, folder + "_save", 0);
+
+        int total;
+        Assert.Equal(new[] { "1001" }, LocalDb.Column(dal.GetNormal(1, 10, out total, null), "考号"));
+        Assert.Equal(new[] { "考号重复", "考号不在考生名单中" }, LocalDb.Column(dal.GetError(1, 10, out total, null), "结果"));
     }
 
     [Fact]
