@@ -59,22 +59,25 @@ namespace Scan.Core
         }
 
         /// <summary>
-        /// 把各组文件压缩为 folder 下的 zipName（同名文件只收一次）
+        /// 把各组文件压缩为 folder 下的 zipName（同一文件只收一次；不同文件夹的同名文件加序号前缀，如 2_p01.png）
         /// </summary>
         public static void Zip(string folder, string zipName, List<string[]> files)
         {
             Directory.CreateDirectory(folder);
             var zipFile = Path.Combine(folder, zipName);
             if (File.Exists(zipFile)) File.Delete(zipFile);
+            var paths = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             var names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             using (var archive = ZipFile.Open(zipFile, ZipArchiveMode.Create))
             {
                 foreach (var file in files.SelectMany(x => x).Where(x => !string.IsNullOrEmpty(x)))
                 {
+                    if (!paths.Add(file)) continue;
                     // The stored paths may carry Windows separators, so the name is cut at either one.
                     var name = file.Split('\\', '/').Last();
-                    if (!names.Add(name)) continue;
-                    archive.CreateEntryFromFile(file, name);
+                    var entry = name;
+                    for (var i = 2; !names.Add(entry); i++) entry = i + "_" + name;
+                    archive.CreateEntryFromFile(file, entry);
                 }
             }
         }

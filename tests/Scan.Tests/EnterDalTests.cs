@@ -153,6 +153,13 @@ public class EnterDalTests : IDisposable
             Assert.Equal(2, zip.Count);
             Assert.NotNull(zip.GetEntry("04.png"));
         }
+        // Sheets entered from two folders may share file names: each file goes in once, under its own name.
+        var bad = Path.Combine(folder, "04.png");
+        var copy = Path.Combine(zipFolder, "04.png");
+        File.Copy(bad, copy);
+        NPOIHelper.Zip(zipFolder, "b.zip", new List<string[]> { new[] { bad }, new[] { copy, bad } });
+        using (var zip = new ICSharpCode.SharpZipLib.Zip.ZipFile(Path.Combine(zipFolder, "b.zip")))
+            Assert.Equal(new[] { "04.png", "2_04.png" }, zip.Cast<ICSharpCode.SharpZipLib.Zip.ZipEntry>().Select(x => x.Name));
     }
 
     [Fact]
