@@ -36,12 +36,20 @@ namespace Scan.UI
             InitializeComponent();
         }
 
-        /// <summary>The shared window; a new one when there is none or the last one was closed.</summary>
+        /// <summary>
+        /// The shared window; a new one when there is none or the last one was closed. Asked for again
+        /// while open (查找学生 clicked twice), it drops the handlers added before, as the caller adds
+        /// its own next: a pick then saves the current sheet once.
+        /// </summary>
         public static FormStudent Instance(Token token)
         {
             if (instance == null || instance.IsDisposed)
             {
                 instance = new FormStudent(token);
+            }
+            else
+            {
+                instance.OnSaveStudented = null;
             }
             return instance;
         }

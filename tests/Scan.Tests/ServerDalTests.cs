@@ -198,6 +198,8 @@ namespace Scan.Tests
             Assert.Same(form, FormStudent.Instance(token));
             string picked = null;
             form.OnSaveStudented += (code, name) => picked += code + name;
+            // 查找学生 clicked again while the window is open: the pick is reported once.
+            FormStudent.Instance(token).OnSaveStudented += (code, name) => picked += code + name;
             form.Show();
             form.Controls.Find("tbxKeyword", true)[0].Text = "李";
             ((Button)form.Controls.Find("btnSearch", true)[0]).PerformClick();
