@@ -79,6 +79,28 @@ public class ControlsTests
     }
 
     [Fact]
+    public void GridSizesItsColumnsAgainAfterABinding()
+    {
+        using (var form = new Form())
+        {
+            var grid = new DataGridViewEx { AllowUserToAddRows = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells };
+            var column = new DataGridViewTextBoxColumn();
+            grid.Columns.Add(column);
+            // Set after the column is added, as in FormAnswer's designer code.
+            column.DataPropertyName = "Answer";
+            column.HeaderText = "答案";
+            column.MinimumWidth = 100;
+            form.Controls.Add(grid);
+            form.Show();
+            var table = new DataTable();
+            table.Columns.Add("Answer");
+            table.Rows.Add("AB");
+            grid.DataSource = table;
+            Assert.True(column.Width >= 100);
+        }
+    }
+
+    [Fact]
     public void ScanWorkerHandsOutWholeSheetsInScanTimeOrder()
     {
         var worker = new ScanBackgroundWorker { DoWorkCount = 2 };

@@ -13,5 +13,15 @@ namespace Scan.Core.Control
         {
             DoubleBuffered = true;
         }
+
+        /// <summary>
+        /// Sizes the columns again after a binding: Mono sizes them only when they are added (before
+        /// the designer sets their header texts) and leaves them a few pixels wide.
+        /// </summary>
+        protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
+        {
+            base.OnDataBindingComplete(e);
+            if (AutoSizeColumnsMode != DataGridViewAutoSizeColumnsMode.None) AutoResizeColumns();
+        }
     }
 }
