@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 
@@ -11,28 +12,36 @@ namespace Scan.Core
         /// <summary>Gray level under which a pixel becomes black in a compressed (1-bit) page.</summary>
         private const int BlackUnder = 128;
 
-        /// <summary>Saves a scanned page as TIFF, CCITT4-compressed when asked.</summary>
+        /// <summary>
+        /// Saves a scanned page as TIFF, CCITT4-compressed when asked. The file is written through a
+        /// stream: Mono's libgdiplus would take the forms' backslash paths literally (MONO_IOMAP maps
+        /// only managed file access), so the page would not land in the folder the forms read.
+        /// </summary>
         public static void SaveWithCompress(this Bitmap image, string fileName, bool compress)
         {
             var codec = ImageCodecInfo.GetImageEncoders().First(x => x.FormatID == ImageFormat.Tiff.Guid);
-            if (!compress)
+            using (var stream = File.Create(fileName))
             {
-                image.Save(fileName, codec, null);
-                return;
-            }
-            using (var bitonal = ToBitonal(image))
-            using (var parameters = new EncoderParameters(1))
-            {
-                parameters.Param[0] = new EncoderParameter(Encoder.Compression, (long)EncoderValue.CompressionCCITT4);
-                try
+                if (!compress)
                 {
-                    bitonal.Save(fileName, codec, parameters);
+                    image.Save(stream, codec, null);
+                    return;
                 }
-                catch (NotImplementedException)
+                using (var bitonal = ToBitonal(image))
+                using (var parameters = new EncoderParameters(1))
                 {
-                    // Mono's libgdiplus cannot write 1-bit TIFFs at all (GDI+ status NotImplemented,
-                    // tried here), so under Mono the page is saved as a plain, uncompressed TIFF.
-                    image.Save(fileName, codec, null);
+                    parameters.Param[0] = new EncoderParameter(Encoder.Compression, (long)EncoderValue.CompressionCCITT4);
+                    try
+                    {
+                        bitonal.Save(stream, codec, parameters);
+                    }
+                    catch (NotImplementedException)
+                    {
+                        // Mono's libgdiplus cannot write 1-bit TIFFs at all (GDI+ status NotImplemented,
+                        // tried here), so under Mono the page is saved as a plain, uncompressed TIFF.
+                        stream.SetLength(0);
+                        image.Save(stream, codec, null);
+                    }
                 }
             }
         }

@@ -137,12 +137,16 @@ public class RecognitionTests
     [Fact]
     public void ScannedPagesSaveAsTiffAndTemplateImagesRoundTripThroughBase64()
     {
-        var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "recog_" + Guid.NewGuid().ToString("N") + ".tif");
+        var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "recog_" + Guid.NewGuid().ToString("N"));
+        System.IO.Directory.CreateDirectory(folder);
+        // Named the forms' way, with backslashes: under Mono (MONO_IOMAP) the page must still land in the folder.
+        var file = folder + "\\page.tif";
         using (var sheet = SheetFactory.Sheet("0907", new[] { "A", "", "", "", "" }))
         {
             foreach (var compress in new[] { true, false })
             {
                 sheet.SaveWithCompress(file, compress);
+                Assert.True(System.IO.File.Exists(System.IO.Path.Combine(folder, "page.tif")));
                 var saved = new Image<Gray, byte>(file);
                 Assert.Equal("0907", Recognizer.Recognize(Load(), new Parameter(), new[] { saved }).Code);
             }
@@ -150,6 +154,6 @@ public class RecognitionTests
             Assert.Equal(sheet.Size, stored.Size);
             Assert.Equal("0907", Recognizer.Recognize(Load(), new Parameter(), Pages(stored)).Code);
         }
-        System.IO.File.Delete(file);
+        System.IO.Directory.Delete(folder, true);
     }
 }

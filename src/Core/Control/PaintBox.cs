@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Emgu.CV;
@@ -69,12 +71,16 @@ namespace Scan.Core.Control
             LoadImage(new Image<Gray, byte>(dst));
         }
 
-        /// <summary>Writes the current image back to the file it was loaded from.</summary>
+        /// <summary>
+        /// Writes the current image back (PNG data) to the file it was loaded from, through a stream
+        /// so that MONO_IOMAP maps the forms' backslash paths.
+        /// </summary>
         public void Save()
         {
             if (string.IsNullOrEmpty(FilePath)) return;
             using (var b = OriginalImage.ToBitmap())
-                b.Save(FilePath);
+            using (var stream = File.Create(FilePath))
+                b.Save(stream, ImageFormat.Png);
         }
 
         public void LoadImage(Image<Gray, byte> image)
