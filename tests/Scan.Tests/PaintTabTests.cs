@@ -105,4 +105,15 @@ public class PaintTabTests
         Assert.Equal(0, box.OriginalImage.Data[5, 5]);
         Assert.Single(paper.Pages["A1"].Graphs);
     }
+
+    [Fact]
+    public void NewPagesReplaceTheOldOnesWhileAPageHasTheFocus()
+    {
+        var tab = DesignTab(SheetFactory.Template(), SheetFactory.Sheet("", new string[0]));
+        tab.FindForm().Show();
+        tab.SelectedPaintBox.Focus();
+        tab.Init(2, new Size(100, 100), new Bitmap[0]);
+        Assert.Equal(new[] { "A1", "A2" }, tab.TabPages.Cast<TabPage>().Select(x => x.Text));
+        tab.FindForm().Dispose();
+    }
 }

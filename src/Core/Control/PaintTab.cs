@@ -113,6 +113,10 @@ namespace Scan.Core.Control
 
         private void Clear()
         {
+            // Mono hands the focus of a removed page on to the tab itself, whose Enter then reads the
+            // removed page (ArgumentOutOfRangeException): the tab takes the focus first.
+            var form = FindForm();
+            if (form != null && Contains(form.ActiveControl)) form.ActiveControl = this;
             var pages = TabPages.Cast<TabPage>().ToArray();
             TabPages.Clear();
             foreach (var page in pages)
