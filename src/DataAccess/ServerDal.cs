@@ -74,15 +74,16 @@ namespace Scan.DataAccess
 
                 foreach (DataRow record in records.Rows)
                 {
+                    string prefix = "scan_" + record["Id"];
                     string files = "";
                     if (downloadImg)
                     {
                         DataTable images = Query(server, "SELECT PageIndex, FileName, Image FROM scan_image WHERE RecordId=@p0 ORDER BY PageIndex",
                                                  record["Id"]);
-                        files = WriteImages(images, "scan_" + record["Id"], template.Path);
+                        files = WriteImages(images, prefix, template.Path);
                     }
                     string answers = record["Answers"].ToString();
-                    SaveLocal(record["ExamCode"].ToString(), record["AB"].ToString(), files, Convert.ToInt32(record["Flag"]),
+                    SaveLocal(prefix, record["ExamCode"].ToString(), record["AB"].ToString(), files, Convert.ToInt32(record["Flag"]),
                               record["ResultMsg"].ToString(), answers.Length == 0 ? new string[0] : answers.Split(','));
                 }
             }
@@ -136,7 +137,7 @@ namespace Scan.DataAccess
             }
             string files = WriteImages(images, "error_" + row["Id"], templatePath);
             string msg = row["ResultMsg"].ToString();
-            SaveLocal(row["ExamCode"].ToString(), row["AB"].ToString(), files, files.Length == 0 ? -1 : -5,
+            SaveLocal("error_" + row["Id"], row["ExamCode"].ToString(), row["AB"].ToString(), files, files.Length == 0 ? -1 : -5,
                       msg.Length == 0 ? "服务端异常卷" : msg, new string[0]);
         }
 
@@ -206,10 +207,11 @@ namespace Scan.DataAccess
 
         /// <summary>
         /// Inserts a sheet brought from the server into the local table enter_&lt;SubjectId&gt;. Earlier
-        /// server rows of the same exam code (same files, or no files) are replaced. answers[i] goes to
-        /// obj_(i+1) when the table has that column.
+        /// rows of the same exam code without files or with this record's files (named prefix_PageIndex)
+        /// are replaced, whether or not the images come this time. answers[i] goes to obj_(i+1) when the
+        /// table has that column.
         /// </summary>
-        private void SaveLocal(string examCode, string ab, string files, int flag, string msg, string[] answers)
+        private void SaveLocal(string prefix, string examCode, string ab, string files, int flag, string msg, string[] answers)
         {
             string table = "enter_" + token.SubjectId;
             using (var local = Open("Scan"))
@@ -217,7 +219,8 @@ namespace Scan.DataAccess
                 DataColumnCollection columns = Query(local, "SELECT * FROM " + table + " LIMIT 0").Columns;
                 object name = Query(local, "SELECT Name FROM student WHERE ProjectId=@p0 AND ExamCode=@p1", token.ProjectId, examCode)
                                   .Rows.Cast<DataRow>().Select(r => r["Name"]).FirstOrDefault() ?? "";
-                Execute(local, null, "DELETE FROM " + table + " WHERE ExamCode=@p0 AND (Path=@p1 OR Path='')", examCode, files);
+                Execute(local, null, "DELETE FROM " + table + " WHERE ExamCode=@p0 AND (Path='' OR Path LIKE @p1)", examCode,
+                        "%" + prefix.Replace("_", "\\_") + "\\_%");
 
                 var names = new List<string> { "ExamCode", "Name", "AB", "Path", "Flag", "ResultMsg" };
                 var values = new List<object> { examCode, name, ab, files, flag, msg };

@@ -136,6 +136,10 @@ namespace Scan.Tests
             Assert.StartsWith(Path.Combine(dir, "Picture_Server", "tester_911_9102", "scan_"), local.Rows[0]["Path"].ToString());
             Assert.Equal(new byte[] { 7, 7 }, File.ReadAllBytes(local.Rows[0]["Path"].ToString()));
             Assert.Equal(new object[] { "0002", "", -2, "第3题未识别", "", "#" }, local.Rows[1].ItemArray);
+
+            // Loading again without images replaces the rows that came with images, no duplicates.
+            dal.GetScanInfo(0, false);
+            Assert.Equal("0001:,0002:", string.Join(",", Sql("Scan", "SELECT CONCAT(ExamCode, ':', Path) FROM enter_9102 ORDER BY ExamCode").Rows.Cast<DataRow>().Select(r => r[0])));
         }
 
         [Fact]
