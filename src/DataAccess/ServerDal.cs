@@ -124,7 +124,8 @@ namespace Scan.DataAccess
 
         /// <summary>
         /// Writes the page images of an error record (a row of GetError2) to local files and adds it to
-        /// the local result table as an error row (Flag -5, or -1 when it has no image). The files go to
+        /// the local result table as an error row (Flag -2 with the server's message, or -1 when it has no
+        /// image; EnterEndFix leaves both, while it resets -3/-4/-5 after each entry). The files go to
         /// Picture_Server under templatePath, or under the program folder when templatePath is "".
         /// </summary>
         public void LoadErrorData(DataRow row, string templatePath)
@@ -137,7 +138,7 @@ namespace Scan.DataAccess
             }
             string files = WriteImages(images, "error_" + row["Id"], templatePath);
             string msg = row["ResultMsg"].ToString();
-            SaveLocal("error_" + row["Id"], row["ExamCode"].ToString(), row["AB"].ToString(), files, files.Length == 0 ? -1 : -5,
+            SaveLocal("error_" + row["Id"], row["ExamCode"].ToString(), row["AB"].ToString(), files, files.Length == 0 ? -1 : -2,
                       msg.Length == 0 ? "服务端异常卷" : msg, new string[0]);
         }
 

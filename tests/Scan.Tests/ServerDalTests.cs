@@ -98,6 +98,8 @@ namespace Scan.Tests
                 dal.LoadErrorData(row, dir);
             }
             dal.LoadErrorData(errors.Rows[0], dir);
+            // The next entry's end fix must leave the server's error sheets in the error grid.
+            new EnterDal(token).EnterEndFix();
 
             Assert.Equal("0001,0002", string.Join(",", Sql("Scan", "SELECT ExamCode FROM student WHERE ProjectId=911 ORDER BY ExamCode").Rows.Cast<DataRow>().Select(r => r[0])));
             Assert.Equal("张三", token.Students["0001"]);
@@ -108,7 +110,7 @@ namespace Scan.Tests
 
             DataTable local = Sql("Scan", "SELECT ExamCode, Name, Path, Flag, ResultMsg FROM enter_9101 ORDER BY ExamCode");
             Assert.Equal(2, local.Rows.Count);
-            Assert.Equal(new object[] { "0001", "张三", -5, "定位点缺失" }, new[] { local.Rows[0][0], local.Rows[0][1], local.Rows[0][3], local.Rows[0][4] });
+            Assert.Equal(new object[] { "0001", "张三", -2, "定位点缺失" }, new[] { local.Rows[0][0], local.Rows[0][1], local.Rows[0][3], local.Rows[0][4] });
             Assert.Equal(page, File.ReadAllBytes(local.Rows[0]["Path"].ToString()));
             Assert.EndsWith(".png", local.Rows[0]["Path"].ToString());
             Assert.Equal(new object[] { "李四", "", -1, "服务端异常卷" }, new[] { local.Rows[1][1], local.Rows[1][2], local.Rows[1][3], local.Rows[1][4] });
