@@ -42,9 +42,11 @@ namespace Scan.UI
             // 
             // panelBottom
             // 
+            // The panel gets the dialog's width before the right-anchored button is added, so
+            // the button keeps its place when the panel is docked.
+            panelBottom.Size = new Size(380, 44);
             panelBottom.Controls.Add(btnOK);
             panelBottom.Dock = DockStyle.Bottom;
-            panelBottom.Height = 44;
             // 
             // FormParamterSettings
             // 
