@@ -232,6 +232,8 @@ namespace Scan.Core.Control
             }
             Graphs[graph.Name] = graph;
             MouseDrawed?.Invoke(graph, e);
+            // The handler may have removed the graph again (a cancelled dialog, a refused anchor).
+            Invalidate();
         }
 
         private void Fill(Rectangle r, byte value)
