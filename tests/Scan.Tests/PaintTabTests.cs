@@ -76,7 +76,7 @@ public class PaintTabTests
     }
 
     [Fact]
-    public void CorrectStraightensTheLoadedImageOnceAndBlackPaints()
+    public void CorrectStraightensTheLoadedImageOnceAlsoOnReopenAndBlackPaints()
     {
         var image = new Bitmap(200, 200);
         using (var g = Graphics.FromImage(image))
@@ -99,6 +99,8 @@ public class PaintTabTests
         var once = (byte[,])box.OriginalImage.Data.Clone();
         box.Correct();
         Assert.Equal(once, box.OriginalImage.Data);
+        // Opened again in the designer, the page comes back straightened.
+        Assert.Equal(once, DesignTab(paper, image).SelectedPaintBox.OriginalImage.Data);
 
         box.GraphType = "Black";
         Drag(box, 0, 0, 10, 10);

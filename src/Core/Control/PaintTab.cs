@@ -65,6 +65,9 @@ namespace Scan.Core.Control
             source = null;
             Paper = paper;
             Build(images.Select(x => new Image<Gray, byte>(x)).ToArray());
+            // Every page with a correction line is shown straightened, not only the selected one.
+            foreach (var page in TabPages.Cast<PaintPage>())
+                page.PaintBox.Correct();
         }
 
         /// <summary>Designer: a blank layout of pages "A1".."A&lt;pageCount&gt;".</summary>
