@@ -976,7 +976,7 @@ namespace Scan.UI
             {
                 foreach (var graph in ((Question)node.Tag).Rect.Values)
                 {
-                    tab.SelectedPaintBox.Graphs.Remove(graph);
+                    tab.Paper.Pages[node.Parent.Parent.Text].Graphs.Remove(graph);
                 }
             }
             else if (name == "选做题")
@@ -984,7 +984,7 @@ namespace Scan.UI
                 var question = (Question)node.Tag;
                 foreach (var graph in question.Rect.Values)
                 {
-                    tab.SelectedPaintBox.Graphs.Remove(graph);
+                    tab.Paper.Pages[node.Parent.Parent.Text].Graphs.Remove(graph);
                 }
                 foreach (var p in paper.Pages.Values.Where(x => x.Name.StartsWith(page)))
                 {
@@ -1019,7 +1019,7 @@ namespace Scan.UI
                 var question = (Question)node.Tag;
                 foreach (var graph in question.Rect.Values)
                 {
-                    tab.SelectedPaintBox.Graphs.Remove(graph);
+                    tab.Paper.Pages[node.Parent.Parent.Text].Graphs.Remove(graph);
                 }
             }
             else if (name == "定位元素")
