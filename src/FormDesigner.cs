@@ -1033,13 +1033,13 @@ namespace Scan.UI
                     tab.Paper.Pages[node.Parent.Parent.Text].Graphs.Remove(graph.ParentKey);
                 tab.Paper.Pages[node.Parent.Parent.Text].Graphs.Remove(graph);
                 //对定位元素进行重新排序
-                foreach (var one in tab.SelectedPage.Location.Where(x => x != null && x.Property.Index > num))
+                foreach (var one in tab.Paper.Pages[node.Parent.Parent.Text].Location.Where(x => x != null && x.Property.Index > num))
                 {
                     one.Property.Index--;
                     if (one.Type == "LocationPoint")
                         one.Property.Name = "定位点" + one.Property.Index;
                     else
-                        tab.SelectedPage.Graphs[one.ParentKey].Property.Name = "定位点" + one.Property.Index;
+                        tab.Paper.Pages[node.Parent.Parent.Text].Graphs[one.ParentKey].Property.Name = "定位点" + one.Property.Index;
                 }
             }
             tab.SelectedPaintBox.Invalidate();
