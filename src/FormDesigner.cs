@@ -976,7 +976,7 @@ namespace Scan.UI
             {
                 foreach (var graph in ((Question)node.Tag).Rect.Values)
                 {
-                    tab.SelectedPaintBox.Graphs.Remove(graph);
+                    tab.Paper.Pages[node.Parent.Parent.Text].Graphs.Remove(graph);
                 }
             }
             else if (name == "选做题")
@@ -984,7 +984,7 @@ namespace Scan.UI
                 var question = (Question)node.Tag;
                 foreach (var graph in question.Rect.Values)
                 {
-                    tab.SelectedPaintBox.Graphs.Remove(graph);
+                    tab.Paper.Pages[node.Parent.Parent.Text].Graphs.Remove(graph);
                 }
                 foreach (var p in paper.Pages.Values.Where(x => x.Name.StartsWith(page)))
                 {
@@ -1019,7 +1019,7 @@ namespace Scan.UI
                 var question = (Question)node.Tag;
                 foreach (var graph in question.Rect.Values)
                 {
-                    tab.SelectedPaintBox.Graphs.Remove(graph);
+                    tab.Paper.Pages[node.Parent.Parent.Text].Graphs.Remove(graph);
                 }
             }
             else if (name == "定位元素")
@@ -1033,13 +1033,13 @@ namespace Scan.UI
                     tab.Paper.Pages[node.Parent.Parent.Text].Graphs.Remove(graph.ParentKey);
                 tab.Paper.Pages[node.Parent.Parent.Text].Graphs.Remove(graph);
                 //对定位元素进行重新排序
-                foreach (var one in tab.SelectedPage.Location.Where(x => x != null && x.Property.Index > num))
+                foreach (var one in tab.Paper.Pages[node.Parent.Parent.Text].Location.Where(x => x != null && x.Property.Index > num))
                 {
                     one.Property.Index--;
                     if (one.Type == "LocationPoint")
                         one.Property.Name = "定位点" + one.Property.Index;
                     else
-                        tab.SelectedPage.Graphs[one.ParentKey].Property.Name = "定位点" + one.Property.Index;
+                        tab.Paper.Pages[node.Parent.Parent.Text].Graphs[one.ParentKey].Property.Name = "定位点" + one.Property.Index;
                 }
             }
             tab.SelectedPaintBox.Invalidate();

@@ -76,7 +76,7 @@ public class PaintTabTests
     }
 
     [Fact]
-    public void CorrectStraightensTheLoadedImageOnceAndBlackPaints()
+    public void CorrectStraightensTheLoadedImageOnceAlsoOnReopenAndBlackPaints()
     {
         var image = new Bitmap(200, 200);
         using (var g = Graphics.FromImage(image))
@@ -99,10 +99,23 @@ public class PaintTabTests
         var once = (byte[,])box.OriginalImage.Data.Clone();
         box.Correct();
         Assert.Equal(once, box.OriginalImage.Data);
+        // Opened again in the designer, the page comes back straightened.
+        Assert.Equal(once, DesignTab(paper, image).SelectedPaintBox.OriginalImage.Data);
 
         box.GraphType = "Black";
         Drag(box, 0, 0, 10, 10);
         Assert.Equal(0, box.OriginalImage.Data[5, 5]);
         Assert.Single(paper.Pages["A1"].Graphs);
+    }
+
+    [Fact]
+    public void NewPagesReplaceTheOldOnesWhileAPageHasTheFocus()
+    {
+        var tab = DesignTab(SheetFactory.Template(), SheetFactory.Sheet("", new string[0]));
+        tab.FindForm().Show();
+        tab.SelectedPaintBox.Focus();
+        tab.Init(2, new Size(100, 100), new Bitmap[0]);
+        Assert.Equal(new[] { "A1", "A2" }, tab.TabPages.Cast<TabPage>().Select(x => x.Text));
+        tab.FindForm().Dispose();
     }
 }

@@ -65,6 +65,9 @@ namespace Scan.Core.Control
             source = null;
             Paper = paper;
             Build(images.Select(x => new Image<Gray, byte>(x)).ToArray());
+            // Every page with a correction line is shown straightened, not only the selected one.
+            foreach (var page in TabPages.Cast<PaintPage>())
+                page.PaintBox.Correct();
         }
 
         /// <summary>Designer: a blank layout of pages "A1".."A&lt;pageCount&gt;".</summary>
@@ -113,6 +116,10 @@ namespace Scan.Core.Control
 
         private void Clear()
         {
+            // Mono hands the focus of a removed page on to the tab itself, whose Enter then reads the
+            // removed page (ArgumentOutOfRangeException): the tab takes the focus first.
+            var form = FindForm();
+            if (form != null && Contains(form.ActiveControl)) form.ActiveControl = this;
             var pages = TabPages.Cast<TabPage>().ToArray();
             TabPages.Clear();
             foreach (var page in pages)
