@@ -511,7 +511,9 @@ namespace Scan.DataAccess
                                 part.Dispose();
                             }
                         }
-                        crop.Save(Path.Combine(folder, name), ImageFormat.Png);
+                        // Through a stream, so that MONO_IOMAP maps the form's backslash folder.
+                        using (var stream = File.Create(Path.Combine(folder, name)))
+                            crop.Save(stream, ImageFormat.Png);
                     }
                     crops[question.Index] = name;
                 }

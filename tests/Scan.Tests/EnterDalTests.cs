@@ -79,7 +79,7 @@ internal static class LocalDb
         dal.InitTable(paper);
         Parallel.ForEach(Common.FilterImageBag(files, paper.Length), new ParallelOptions { MaxDegreeOfParallelism = 6 }, item =>
         {
-            try { dal.Enter(paper.Clone(), new Parameter(), item.Value, folder + "_save", item.Key); }
+            try { dal.Enter(paper.Clone(), new Parameter(), item.Value, folder + "\\save\\", item.Key); }
             catch (Exception) { dal.EnterError(string.Join(";", item.Value)); }
         });
         dal.EnterEndFix();
@@ -222,7 +222,8 @@ public class EnterDalTests : IDisposable
         var file = row["文件"].ToString();
         var result = Recognizer.Recognize(paper, new Parameter(), new[] { new Image<Gray, byte>(file) });
         result.Code = "1004";
-        dal.EnterResave(Convert.ToInt32(row["Id"]), result, Path.Combine(folder, "resave"), file);
+        // The folder is built with backslashes, as FormEnter builds it.
+        dal.EnterResave(Convert.ToInt32(row["Id"]), result, folder + "\\resave\\", file);
 
         Assert.Empty(dal.GetError(1, 10, out total, null).Rows);
         var normal = dal.GetNormal(1, 10, out total, null).Rows[0];
