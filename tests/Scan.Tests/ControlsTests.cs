@@ -23,6 +23,7 @@ public class ControlsTests
     public void PagerFetchesPagesAndNamesColumnsAfterItself()
     {
         var total = 45;
+        var deleted = 0;
         var asked = new List<int>();
         using (var form = new Form())
         {
@@ -31,7 +32,7 @@ public class ControlsTests
             {
                 asked.Add(pageIndex);
                 totalCount = total;
-                var from = (pageIndex - 1) * pageSize + 1;
+                var from = (pageIndex - 1) * pageSize + 1 + deleted;
                 return Rows(from, Math.Max(0, Math.Min(pageSize, total - from + 1)));
             };
             object doubleClickSender = null;
@@ -53,13 +54,20 @@ public class ControlsTests
             grid.Rows[3].Selected = true;
             pager.LoadingData();
             Assert.Equal(new[] { 3 }, grid.SelectedRows.Cast<DataGridViewRow>().Select(x => x.Index));
+            // Ids 1 and 2 deleted while ids 1, 2 and 5 were selected: only id 5 stays selected, moved up.
+            grid.ClearSelection();
+            grid.Rows[0].Selected = grid.Rows[1].Selected = grid.Rows[4].Selected = true;
+            deleted = 2;
+            pager.LoadingData();
+            Assert.Equal(new[] { 2 }, grid.SelectedRows.Cast<DataGridViewRow>().Select(x => x.Index));
+            deleted = 0;
 
             button("下一页").PerformClick();
             button("末页").PerformClick();
             Assert.Equal(5, grid.Rows.Count);
             Assert.Equal(41, grid.Rows[0].Cells["dgvErrorId"].Value);
             button("上一页").PerformClick();
-            Assert.Equal(new[] { 1, 1, 2, 3, 2 }, asked);
+            Assert.Equal(new[] { 1, 1, 1, 2, 3, 2 }, asked);
 
             // Rows deleted elsewhere: the current page (2) is past the end and clamps to the last.
             total = 12;

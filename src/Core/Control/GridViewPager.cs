@@ -70,7 +70,9 @@ namespace Scan.Core.Control
         {
             // The entry screen's timer reloads the page every second while scanning.
             var first = keep ? GridView.FirstDisplayedScrollingRowIndex : 0;
-            var selected = keep ? GridView.SelectedRows.Cast<DataGridViewRow>().Select(x => x.Index).ToArray() : new int[0];
+            // Kept by the first column (the row's Id), not the position: after a delete the rows that
+            // move up into the deleted rows' places are not selected.
+            var selected = keep ? GridView.SelectedRows.Cast<DataGridViewRow>().Select(x => x.Cells[0].Value).ToArray() : new object[0];
             if (data != null)
             {
                 var names = data.Columns.Cast<DataColumn>().Select(x => GridView.Name + x.ColumnName).ToArray();
@@ -95,7 +97,7 @@ namespace Scan.Core.Control
             if (selected.Length > 0)
             {
                 GridView.ClearSelection();
-                foreach (var index in selected.Where(x => x < GridView.Rows.Count)) GridView.Rows[index].Selected = true;
+                foreach (DataGridViewRow row in GridView.Rows) row.Selected = selected.Contains(row.Cells[0].Value);
             }
             if (first > 0 && first < GridView.Rows.Count) GridView.FirstDisplayedScrollingRowIndex = first;
         }
