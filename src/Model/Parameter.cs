@@ -20,9 +20,11 @@ namespace Scan.Model
         [Description("在模板定位点位置四周多少像素内查找扫描图像上的定位点")]
         public int AnchorSearchRange { get; set; } = 100;
 
-        /// <summary>Client setting: sync students and errors from the server on FormEnter's activation.</summary>
-        [DisplayName("自动同步考生信息")]
-        [Description("进入扫描界面时自动从服务器下载考生和异常信息")]
+        /// <summary>
+        /// Client setting, read from client_parameter (ParameterDal), not from a template: on FormEnter's
+        /// activation, copy the special students from the server. Not shown in the template's parameters.
+        /// </summary>
+        [Browsable(false)]
         public bool AutoStudentInfo { get; set; }
     }
 }
