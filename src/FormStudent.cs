@@ -83,6 +83,11 @@ namespace Scan.UI
 
         private void FormStudent_Load(object sender, EventArgs e)
         {
+            // Mono ignores Close on this window while the modal viewer is the active form, so the
+            // viewer's FormClosing leaves it open (and disabled in the next viewer): it goes with the
+            // form that opened it.
+            var viewer = ActiveForm;
+            if (viewer != null && viewer != this) viewer.FormClosed += (s, a) => Dispose();
             LoadStudents();
         }
 
