@@ -7,6 +7,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.Remoting.Messaging;
 using System.Threading;
 using System.Windows.Forms;
 using Emgu.CV;
@@ -53,6 +54,7 @@ namespace Scan.UI
         private readonly string savePath = "";
         private readonly Queue<string> fileQueue = new Queue<string>();
         private readonly ServerDal serverDal;
+        private bool noTemplateShown;
 
         private IContainer components;
         private PaintTab tab;
@@ -116,7 +118,9 @@ namespace Scan.UI
             tsComboxSubject.ComboBox.DataSource = tmpDal.SubjectInfoWithDefault();
             tsComboxSubject.ComboBox.SelectedValue = currentToken.SubjectId;
 
-
+            // Once a sheet is shown (scanned, chosen from a folder or the stored key), activation
+            // keeps it, with the template and parameter it was read with and the grid's edits.
+            if (!string.IsNullOrEmpty(path)) return;
 
             // "0" is the default entry of the subject list. In that case the template and
             // parameter are not loaded, paper stays as it was, and the scan and file buttons
@@ -141,11 +145,12 @@ namespace Scan.UI
             {
 
 
-                // The message only informs the operator. Loading of a stored key still runs, and
-                // TabInit returns at once while paper is null.
-                if (paper == null)
+                // The message only informs the operator, once: closing it activates the form again.
+                // Loading of a stored key still runs, and TabInit returns at once while paper is null.
+                if (paper == null && !noTemplateShown)
 
                 {
+                        noTemplateShown = true;
                         MessageBox.Show("当前科目未制作模板，请先制作模板");
                   
                 }
@@ -159,7 +164,12 @@ namespace Scan.UI
                     path = dbanswer.Rows[0]["Path"].ToString();
                     TabInit(dbanswer);
                 }
-            }).BeginInvoke(result => { }, null);
+            }).BeginInvoke(result =>
+            {
+                // A failed load of the stored key is shown, not dropped.
+                try { ((Action)((AsyncResult)result).AsyncDelegate).EndInvoke(result); }
+                catch (Exception ex) { MessageBox.Show(ex.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error); }
+            }, null);
         }
 
         private void tsBtnZoomIn_Click(object sender, EventArgs e)
@@ -280,6 +290,7 @@ namespace Scan.UI
             if (parameter == null) return;
             var form = new FormParamterSettings(parameter);
             form.ShowDialog();
+            form.Dispose();
         }
 
         private void tsBtnFileOpen_Click(object sender, EventArgs e)
@@ -375,6 +386,9 @@ namespace Scan.UI
                                                    }
                                                };
                         }
+                        // Pages left over from a scan that stopped within a sheet are not joined
+                        // with the new scan's pages.
+                        fileQueue.Clear();
                         twain.StartScanning(scanSettings);
                         enterDal.InitTable(paper);
                         // Pages are compressed only when scanned black-and-white and the OS

@@ -68,6 +68,7 @@ namespace Scan.UI
 
         private const int MaxDegreeOfParallelism = 6;//处理录入的并发度
         private bool isReading;
+        private bool isScanning;
         const string SaveFormat = "png";//扫描结果保存格式
         private int total;
         private string scanFilePath;//原始文件
@@ -252,10 +253,14 @@ namespace Scan.UI
                             cacheImage = new PaperImage[paper.Length];//一次性扫描的pater列表
                             // Tells the worker how many files make up one sheet.
                             scanBackgroundWorker.DoWorkCount = paper.Length;
-                            // A worker still draining a previous run is left running and picks up
-                            // the new pages.
+                            // A worker still draining a previous run keeps that run's cancel flag:
+                            // while this scan is on, RunWorkerCompleted starts it again.
+                            isScanning = true;
                             if (!scanBackgroundWorker.IsBusy)
                             {
+                                // A new run: its speed figure counts its own sheets, not an earlier
+                                // run's.
+                                total = 0;
                                 scanBackgroundWorker.RunWorkerAsync();
                             }
                         }
@@ -271,10 +276,10 @@ namespace Scan.UI
 
         void ScanningComplete(object sender, ScanningCompleteEventArgs args)
         {
-            // Cancelling only asks DoWork to finish once its queue is empty; the buttons are
-            // re-enabled straight away.
+            // Cancelling only asks DoWork to finish once its queue is empty; the run ends
+            // (StopEnterOrReEnter) when the worker has ended.
+            isScanning = false;
             scanBackgroundWorker.CancelAsync();
-            StopEnterOrReEnter();
         }
 
         PaperImage[] cacheImage;
@@ -286,10 +291,11 @@ namespace Scan.UI
             int endIndex = count - 1;
             // A sheet is only queued once all paper.Length pages have arrived. If the scanner
             // reports its last page while the set is still incomplete, the pages gathered so far
-            // are dropped by resetting the index, and this final image is not saved.
+            // are dropped by resetting the index, and this final image is disposed unsaved.
             if (!args.ContinueScanning && cacheIndex != endIndex)
             {//文件没有扫描满 丢弃
                 cacheIndex = 0;
+                args.Image.Dispose();
             }
             else
             {
@@ -452,8 +458,8 @@ namespace Scan.UI
             Task.Factory.StartNew(() =>
             {
 
-                // The stop flag is read before each sheet. state.Stop only keeps further sheets
-                // from starting; the sheet that saw the flag still goes through Enter. Each sheet
+                // The stop flag is read before each sheet. state.Stop keeps further sheets from
+                // starting, and the sheet that saw the flag is not entered either. Each sheet
                 // gets its own clone of paper because up to six run at once.
                 Parallel.ForEach(bag, new ParallelOptions { MaxDegreeOfParallelism = 6 },
                                  (item, state) =>
@@ -463,6 +469,7 @@ namespace Scan.UI
                                          if (!isReading)
                                          {
                                              state.Stop();
+                                             return;
                                          }
                                          enterDal.Enter(paper.Clone(), parameter, item.Value, saveFilePath, item.Key);
                                          // Several threads can finish at the same moment, so the
@@ -471,7 +478,10 @@ namespace Scan.UI
                                          Interlocked.Increment(ref total);
                                          Invoke(new Action(() =>
                                          {
-                                             tspbEnter.Value = total;
+                                             // A scan's worker still entering its sheets adds to
+                                             // total too: the bar stops at its end, or the sheet
+                                             // would be marked unreadable.
+                                             tspbEnter.Value = Math.Min(total, tspbEnter.Maximum);
                                          }));
                                      }
                                      catch (Exception ex)
@@ -494,7 +504,7 @@ namespace Scan.UI
 
         private void StopEnterOrReEnter()
         {
-            // This is called from worker threads and from TWAIN events. Invoke throws once the
+            // This is called from worker threads and at the scan worker's end. Invoke throws once the
             // window handle is gone, so nothing is marshalled after the form has closed.
             if (IsHandleCreated)
             {
@@ -540,7 +550,11 @@ namespace Scan.UI
              {
                  if (task.IsFaulted)
                  {
-                     MessageBox.Show(task.Exception.ToString());
+                     Invoke(new Action(() =>
+                     {
+                         tsBtnExport.Enabled = true;
+                         MessageBox.Show(task.Exception.ToString());
+                     }));
                  }
                  else
                  {
@@ -752,6 +766,8 @@ namespace Scan.UI
                                                                                  load.Close();
                                                                                  load.Dispose();
                                                                                  LoadNormalAndErrorData();
+                                                                                 // A row that failed to load ends the loading: say so.
+                                                                                 if (task.IsFaulted) MessageBox.Show(task.Exception.ToString());
                                                                              })));
             }
         }
@@ -804,7 +820,18 @@ namespace Scan.UI
 
         private void scanBackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            Invoke(new Action(LoadNormalAndErrorData));
+            // A worker that ended while a scan is on (it kept the last scan's cancel flag), or before
+            // the last sheets reached its queue, runs again, so that every scanned sheet is entered
+            // before the run ends.
+            if (isScanning || scanBackgroundWorker.HasFile)
+            {
+                scanBackgroundWorker.RunWorkerAsync();
+                if (!isScanning) scanBackgroundWorker.CancelAsync();
+                return;
+            }
+            // A folder run started meanwhile ends the run itself (its end stops the watch).
+            if (isReading || !watch.IsRunning) LoadNormalAndErrorData();
+            else StopEnterOrReEnter();
         }
 
         #endregion

@@ -47,6 +47,7 @@ namespace Scan.UI
         private const int MaxDegreeOfParallelism = 6;
         private Stopwatch watch = new Stopwatch();
         private bool isReading = false;
+        private bool isScanning = false;
         private readonly ILog log = LogManager.GetLogger(typeof(FormEnter));
         private const string SaveFormat = "png";
         private int total = 0;
@@ -254,10 +255,15 @@ namespace Scan.UI
                             // page order.
                             cacheImage = new PaperImage[paper.Length];
                             scanBackgroundWorker.DoWorkCount = paper.Length;
-                            // RunWorkerAsync throws if the worker is already running, so a second
-                            // scan feeds the running loop instead of starting another.
+                            // RunWorkerAsync throws if the worker is already running. A worker still
+                            // draining a previous run keeps that run's cancel flag: while this scan is
+                            // on, RunWorkerCompleted starts it again.
+                            this.isScanning = true;
                             if (!scanBackgroundWorker.IsBusy)
                             {
+                                // A new run: its speed figure counts its own sheets, not an earlier
+                                // run's.
+                                this.total = 0;
                                 scanBackgroundWorker.RunWorkerAsync();
                             }
                         }
@@ -272,9 +278,10 @@ namespace Scan.UI
         }
         private void ScanningComplete(object sender, ScanningCompleteEventArgs args)
         {
-            // CancelAsync only requests a stop; the DoWork loop drains the queue first.
+            // CancelAsync only requests a stop; the DoWork loop drains the queue first, and the run
+            // ends (StopEnterOrReEnter) when the worker has ended.
+            this.isScanning = false;
             scanBackgroundWorker.CancelAsync();
-            this.StopEnterOrReEnter();
         }
 
         private PaperImage[] cacheImage;
@@ -288,11 +295,12 @@ namespace Scan.UI
         {
             var len = paper.Length-1;
             // When the source reports no further pages and this image would not be the last page
-            // of a sheet, the image is not saved and the buffer restarts at slot 0. Pages of an
-            // unfinished sheet are never queued.
+            // of a sheet, the image is disposed unsaved and the buffer restarts at slot 0. Pages of
+            // an unfinished sheet are never queued.
             if (!args.ContinueScanning && cacheIndex != len)
             {
                 cacheIndex = 0;
+                args.Image.Dispose();
             }
             else
             {
@@ -464,10 +472,12 @@ namespace Scan.UI
                     try
                     {
                         // The Stop button clears isReading. Once state.Stop is called no new
-                        // sheets are started, while sheets already running finish.
+                        // sheets are started, and the sheet that saw the flag is not entered,
+                        // while sheets already running finish.
                         if (!this.isReading)
                         {
                             state.Stop();
+                            return;
                         }
                         // Each sheet is passed paper.Clone() rather than the shared field, since
                         // up to MaxDegreeOfParallelism sheets are recognised at once.
@@ -478,7 +488,10 @@ namespace Scan.UI
                         Interlocked.Increment(ref this.total);
                         this.Invoke(new Action(() =>
                         {
-                            this.tspbEnter.Value = total;
+                            // A scan's worker still entering its sheets adds to
+                            // total too: the bar stops at its end, or the sheet
+                            // would be marked unreadable.
+                            this.tspbEnter.Value = Math.Min(total, this.tspbEnter.Maximum);
                         }));
                     }
                     catch (Exception ex)
@@ -501,8 +514,8 @@ namespace Scan.UI
 
         private void StopEnterOrReEnter()
         {
-            // Invoke throws when the window has no handle. This is reached from the scanner
-            // callback and from task continuations.
+            // Invoke throws when the window has no handle. This is reached at the scan worker's end
+            // and from task continuations.
             if (this.IsHandleCreated)
             {
                 this.Invoke(new Action(() =>
@@ -545,7 +558,11 @@ namespace Scan.UI
             {
                 if (task.IsFaulted)
                 {
-                    MessageBox.Show(task.Exception.ToString());
+                    this.Invoke(new Action(() =>
+                    {
+                        this.tsBtnExport.Enabled = true;
+                        MessageBox.Show(task.Exception.ToString());
+                    }));
                     return;
                 }
                 this.Invoke(new Action(() =>
@@ -705,8 +722,9 @@ namespace Scan.UI
                 if (data.Rows.Count > 0)
                 {
                     // Only errors whose ExamCode is in the token's student list are loaded.
-                    data=data.Rows.Cast<DataRow>().Where(x => this.currentToken.Students.ContainsKey(x["ExamCode"].ToString()))
-                        .CopyToDataTable();
+                    // CopyToDataTable throws on no rows, so an empty clone keeps the schema then.
+                    var rows = data.Rows.Cast<DataRow>().Where(x => this.currentToken.Students.ContainsKey(x["ExamCode"].ToString())).ToList();
+                    data = rows.Count > 0 ? rows.CopyToDataTable() : data.Clone();
                 }
             });
             waitProgressBox.Run("正在加载异常数据... ..."); 
@@ -737,6 +755,11 @@ namespace Scan.UI
                         load.Close();
                         load.Dispose();
                         this.LoadNormalAndErrorData();
+                        // A row that failed to load ends the loading: say so.
+                        if (task.IsFaulted)
+                        {
+                            MessageBox.Show(task.Exception.ToString());
+                        }
                     }));
                 });
             }
@@ -784,7 +807,27 @@ namespace Scan.UI
 
         private void scanBackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            this.Invoke(new Action(this.LoadNormalAndErrorData));
+            // A worker that ended while a scan is on (it kept the last scan's cancel flag), or before
+            // the last sheets reached its queue, runs again, so that every scanned sheet is entered
+            // before the run ends.
+            if (this.isScanning || scanBackgroundWorker.HasFile)
+            {
+                scanBackgroundWorker.RunWorkerAsync();
+                if (!this.isScanning)
+                {
+                    scanBackgroundWorker.CancelAsync();
+                }
+                return;
+            }
+            // A folder run started meanwhile ends the run itself (its end stops the watch).
+            if (this.isReading || !this.watch.IsRunning)
+            {
+                this.LoadNormalAndErrorData();
+            }
+            else
+            {
+                this.StopEnterOrReEnter();
+            }
         }
     }
 }

@@ -35,11 +35,12 @@ internal static class LocalDb
     /// <summary>Drops the result tables and deletes the rows that these tests make.</summary>
     public static void Clean()
     {
-        foreach (var id in new[] { 9010, 9011, 9012, 9013, 9014, 9020 }) Run("DROP TABLE IF EXISTS enter_" + id);
+        foreach (var id in new[] { 9010, 9011, 9012, 9013, 9014, 9020, 9031, 9032, 9033 }) Run("DROP TABLE IF EXISTS enter_" + id);
         foreach (var table in new[] { "template", "special_student", "answer" })
             Run("DELETE FROM " + table + " WHERE SubjectId BETWEEN 9001 AND 9099");
         Run("DELETE FROM student WHERE ProjectId = 901");
         Run("DELETE FROM scan_server.subject WHERE ProjectId = 901");
+        Run("DELETE FROM scan_server.error_record WHERE ProjectId = 901");
     }
 
     /// <summary>Starts from clean rows with the given "code:name" students of project 901.</summary>
