@@ -43,6 +43,10 @@ namespace Scan.UI
         /// Pixels added to each side of an anchor image to form its outer search frame.
         /// </summary>
         private readonly int inflateSize = 100; //定位图片定位点偏移量
+        /// <summary>
+        /// Whether the last 保存模板 passed its checks and its upload.
+        /// </summary>
+        private bool templateSaved;
 
         private readonly Token currentUser;
         #endregion
@@ -110,6 +114,7 @@ namespace Scan.UI
                 {
                     MessageBox.Show("旋转校验只支持单张答题卡", "提示", MessageBoxButtons.OK,
                         MessageBoxIcon.Warning);
+                    tab.SelectedPaintBox.GraphType = string.Empty;
                     return;
                 }
 
@@ -117,6 +122,7 @@ namespace Scan.UI
                 {
                     MessageBox.Show("已存在旋转校验标识", "提示", MessageBoxButtons.OK,
                         MessageBoxIcon.Warning);
+                    tab.SelectedPaintBox.GraphType = string.Empty;
                     return;
                 }
             }
@@ -561,6 +567,7 @@ namespace Scan.UI
         /// </summary>
         private void tsBtnTempSave_Click(object sender, EventArgs e)
         {
+            templateSaved = false;
             // Every choose question in group "A" needs at least one subjective or objective area
             // linked through ChooseIndex, otherwise saving is refused.
             foreach (var choose in tab.Paper.AllChooseQuestion("A")) //选做题必须包含主观题
@@ -629,6 +636,7 @@ namespace Scan.UI
             {
                 return;
             }
+            templateSaved = true;
             MessageBox.Show("模板保存完成", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
         #endregion
@@ -937,7 +945,7 @@ namespace Scan.UI
                 //客观题修改
                 if (node.Parent.Text == "客观题")
                 {
-                    FormObjectiveEdit.Instance(question, paper.AllChooseQuestion(tab.SelectedTab.Name.Substring(0, 1))).ShowDialog();
+                    FormObjectiveEdit.Instance(question, tab.Paper.AllChooseQuestion(tab.SelectedTab.Name.Substring(0, 1))).ShowDialog();
                 }
 
                 //主观题修改
@@ -986,7 +994,7 @@ namespace Scan.UI
                 {
                     tab.Paper.Pages[node.Parent.Parent.Text].Graphs.Remove(graph);
                 }
-                foreach (var p in paper.Pages.Values.Where(x => x.Name.StartsWith(page)))
+                foreach (var p in tab.Paper.Pages.Values.Where(x => x.Name.StartsWith(page)))
                 {
                     // Links to the deleted choose question are cleared before the higher links are
                     // decremented. If the order were reversed, a link to index + 1 would drop to
@@ -1080,7 +1088,9 @@ namespace Scan.UI
             if (tab.SelectedPaintBox == null) return;
             tab.SelectedPaintBox.RotateFlip90();
             // The rotated image replaces the stored image for this page, re-encoded as TIFF.
-            var root = ImageTool.ImgToBase64String(tab.SelectedPaintBox.OriginalImage.ToBitmap(), ImageFormat.Tiff);
+            var bitmap = tab.SelectedPaintBox.OriginalImage.ToBitmap();
+            var root = ImageTool.ImgToBase64String(bitmap, ImageFormat.Tiff);
+            bitmap.Dispose();
             dal.SaveImg(tab.SelectedIndex, root);
         }
 
@@ -1091,7 +1101,9 @@ namespace Scan.UI
         {
             if (tab.SelectedPaintBox == null) return;
             tab.SelectedPaintBox.RotateFlip180();
-            var root = ImageTool.ImgToBase64String(tab.SelectedPaintBox.OriginalImage.ToBitmap(), ImageFormat.Tiff);
+            var bitmap = tab.SelectedPaintBox.OriginalImage.ToBitmap();
+            var root = ImageTool.ImgToBase64String(bitmap, ImageFormat.Tiff);
+            bitmap.Dispose();
             dal.SaveImg(tab.SelectedIndex, root);
         }
 
@@ -1102,6 +1114,9 @@ namespace Scan.UI
         {
             //用临时保存方法保存数据
             tsBtnTempSave_Click(sender, e);
+            // A template that failed its checks or its upload is not exported: the file would hold
+            // the old stored one.
+            if (!templateSaved) return;
             var saveFileDialog = new SaveFileDialog { Filter = @"类型|*.txt" };
             if (saveFileDialog.ShowDialog() != DialogResult.OK) return;
             var json = JsonConvert.SerializeObject(dal.GetTemplate(currentUser.SubjectId));

@@ -112,6 +112,7 @@ namespace Scan.UI
             }
             var form = new FormUpload(currentToken, currentToken.SubjectId, dt);
             form.ShowDialog();
+            form.Dispose();
         }
 
         private void tsBtnSubjective_Click(object sender, EventArgs e)
@@ -127,6 +128,7 @@ namespace Scan.UI
             }
             var form = new FormUploadImage(currentToken, dt, path);
             form.ShowDialog();
+            form.Dispose();
         }
 
         private void FormResult_Activated(object sender, EventArgs e)
@@ -224,6 +226,7 @@ namespace Scan.UI
                     MessageBox.Show("成功导出" + exportData.Rows.Count + "条学生信息！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
+            saveFileDialog.Dispose();
         }
 
     }
