@@ -830,7 +830,7 @@ namespace Scan.UI
                 return;
             }
             // A folder run started meanwhile ends the run itself (its end stops the watch).
-            if (isReading || !watch.IsRunning) LoadNormalAndErrorData();
+            if (isReading || !watch.IsRunning) Invoke(new Action(LoadNormalAndErrorData));
             else StopEnterOrReEnter();
         }
 

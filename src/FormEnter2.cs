@@ -822,7 +822,7 @@ namespace Scan.UI
             // A folder run started meanwhile ends the run itself (its end stops the watch).
             if (this.isReading || !this.watch.IsRunning)
             {
-                this.LoadNormalAndErrorData();
+                this.Invoke(new Action(this.LoadNormalAndErrorData));
             }
             else
             {
