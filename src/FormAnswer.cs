@@ -110,7 +110,7 @@ namespace Scan.UI
             InitializeComponent();
         }
 
-        private void FormResult_Activated(object sender, EventArgs e)
+        private void FormAnswer_Activated(object sender, EventArgs e)
         {
             if (tsComboxSubject.ComboBox == null) return;
             tsComboxSubject.ComboBox.DisplayMember = "Name";
@@ -1187,7 +1187,7 @@ namespace Scan.UI
             ShowIcon = false;
             ShowInTaskbar = false;
             Text = "扫描标答";
-            Activated += FormResult_Activated;
+            Activated += FormAnswer_Activated;
             panel2.ResumeLayout(false);
             panel2.PerformLayout();
             tsTop.ResumeLayout(false);

@@ -462,7 +462,7 @@ namespace Scan.UI
             this.Margin = new System.Windows.Forms.Padding(4);
             this.Name = "FormEnter2";
             this.Text = "试卷录入";
-            this.Activated += new System.EventHandler(this.FormEnter_Activated);
+            this.Activated += new System.EventHandler(this.FormEnter2_Activated);
             this.tsError.ResumeLayout(false);
             this.tsError.PerformLayout();
             this.tsNormal.ResumeLayout(false);

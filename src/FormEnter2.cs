@@ -652,7 +652,7 @@ namespace Scan.UI
             }
         }
 
-        private void FormEnter_Activated(object sender, EventArgs e)
+        private void FormEnter2_Activated(object sender, EventArgs e)
         {
             if (this.tsComboxSubject.ComboBox == null)
             {

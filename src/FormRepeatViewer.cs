@@ -293,7 +293,7 @@ namespace Scan.UI
 			}
 		}
 
-		private void FormViewer_FormClosing(object sender, FormClosingEventArgs e)
+		private void FormRepeatViewer_FormClosing(object sender, FormClosingEventArgs e)
 		{
 			tab1.Dispose();
 			tab2.Dispose();
@@ -978,7 +978,7 @@ namespace Scan.UI
 			this.Tag = "试卷查看 -考号重复：{0}（{1}）";
 			this.Text = "试卷查看 -考号重复";
 			this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormViewer_FormClosing);
+			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormRepeatViewer_FormClosing);
 			this.Load += new System.EventHandler(this.FormRepeatViewer_Load);
 			this.tsTool.ResumeLayout(false);
 			this.tsTool.PerformLayout();

@@ -273,7 +273,7 @@ namespace Scan.UI
             this.dgvLoss.Size = new System.Drawing.Size(905, 375);
             this.dgvLoss.TabIndex = 3;
             this.dgvLoss.Tag = "dgvNormal";
-            this.dgvLoss.EventPaging += new Scan.Core.Control.GridViewPager.EventPagingHandler(this.dgvNormal_EventPaging);
+            this.dgvLoss.EventPaging += new Scan.Core.Control.GridViewPager.EventPagingHandler(this.dgvLoss_EventPaging);
             // 
             // btnExcel
             // 

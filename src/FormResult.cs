@@ -160,7 +160,7 @@ namespace Scan.UI
         /// pageIndex is 1-based: page 2 with size 20 skips 20 rows and returns rows 21 to 40. It
         /// returns null with totalCount 0 when no loss data exists.
         /// </summary>
-        private DataTable dgvNormal_EventPaging(int pageIndex, int pageSize, out int totalCount)
+        private DataTable dgvLoss_EventPaging(int pageIndex, int pageSize, out int totalCount)
         {
             totalCount = 0;
             if (lossData == null)

@@ -105,7 +105,7 @@ public class ScreenTests : IDisposable
             form.Show();
             var grid = (DataGridView)form.Controls.Find("dgvQuestion", true)[0];
             Screen.Set(form, "savePath", folder + "/");
-            Screen.Call(form, "FormResult_Activated");
+            Screen.Call(form, "FormAnswer_Activated");
             // The stored key's sheet, with its stored answer over the recognised one.
             Assert.True(Screen.Pump(() => grid.DataSource != null));
             Assert.Equal(new[] { "C", "B", "#", "D", "AB" }, Answers(grid));
@@ -115,7 +115,7 @@ public class ScreenTests : IDisposable
             Assert.True(Screen.Pump(() => Answers(grid)[0] == "D"));
             ((DataTable)grid.DataSource).Rows[1]["Answer"] = "A";
             // A dialog closed, or another window left: the form is activated again.
-            Screen.Call(form, "FormResult_Activated");
+            Screen.Call(form, "FormAnswer_Activated");
             Thread.Sleep(500);
             Application.DoEvents();
             Assert.Equal(new[] { "D", "A", "B", "A", "CD" }, Answers(grid));
@@ -133,9 +133,9 @@ public class ScreenTests : IDisposable
         {
             form.Show();
             // Closing the message activates the form again.
-            Screen.Call(form, "FormResult_Activated");
+            Screen.Call(form, "FormAnswer_Activated");
             Assert.True(Screen.Pump(() => dialogs.Boxes == 1));
-            Screen.Call(form, "FormResult_Activated");
+            Screen.Call(form, "FormAnswer_Activated");
             Thread.Sleep(1000);
             Application.DoEvents();
             Assert.Equal(1, dialogs.Boxes);
@@ -228,7 +228,7 @@ public class ScreenTests : IDisposable
         using (var dialogs = new Screen.Dialogs())
         {
             form.Show();
-            Screen.Call(form, "FormEnter_Activated");
+            Screen.Call(form, "FormEnter2_Activated");
             Screen.Call(form, "tsbtnError_Click");
             Application.DoEvents();
             Assert.Equal(0, dialogs.Boxes);
