@@ -348,13 +348,13 @@ namespace Scan.UI
             var current = sender as DataGridViewEx;
             // Column names are prefixed with the grid's name, so the same handler reads Id, file
             // and name from either grid.
-            ImageStyle imageStyle = (current).Parent.Name == "dgvNormal" ? ImageStyle.Normal : ImageStyle.Error;
-            var id = (current).Rows[e.RowIndex].Cells[current.Name + "Id"].Value.ToString();
-            var file = (current).Rows[e.RowIndex].Cells[current.Name + "文件"].Value.ToString();
-            var name = (current).Rows[e.RowIndex].Cells[current.Name + "姓名"].Value.ToString();
+            ImageStyle imageStyle = current.Parent.Name == "dgvNormal" ? ImageStyle.Normal : ImageStyle.Error;
+            var id = current.Rows[e.RowIndex].Cells[current.Name + "Id"].Value.ToString();
+            var file = current.Rows[e.RowIndex].Cells[current.Name + "文件"].Value.ToString();
+            var name = current.Rows[e.RowIndex].Cells[current.Name + "姓名"].Value.ToString();
             int row = e.RowIndex;
-            var fromii = new FormViewer(currentToken, id, name, file, paper, parameter, saveFilePath, SaveFormat, (int)imageStyle);
-            fromii.ShowDialog();
+            var viewer = new FormViewer(currentToken, id, name, file, paper, parameter, saveFilePath, SaveFormat, (int)imageStyle);
+            viewer.ShowDialog();
             LoadNormalAndErrorData();
             // After reloading, the grid may hold fewer rows. The old row is selected again only if
             // its index still exists.
@@ -409,12 +409,12 @@ namespace Scan.UI
         {
             if (this.watch.ElapsedMilliseconds > 0)
             {
-                var spedd = this.watch.ElapsedMilliseconds;
+                var time = this.watch.ElapsedMilliseconds;
                 // Sheets per minute: 150 sheets in 90,000 ms gives 150 / 90000 * 60000 = 100. The
                 // check above keeps the divisor above zero, since Convert.ToInt32 throws on the
                 // infinity a zero divisor would give.
-                var defaultSpeed = Convert.ToInt32((Convert.ToDouble(this.total) / spedd) * 1000 * 60);
-                this.lSpeed.Text = defaultSpeed.ToString();
+                var speed = Convert.ToInt32((Convert.ToDouble(this.total) / time) * 1000 * 60);
+                this.lSpeed.Text = speed.ToString();
             }
             this.dgvNormal.LoadingData();
             this.dgvError.LoadingData();
@@ -435,7 +435,7 @@ namespace Scan.UI
                     var values = row.Cells[this.dgvError.GridView.Name + "文件"].Value.ToString();
                     // Each error row is one sheet keyed by its Id, and its file column holds the
                     // pages separated by ';'. GetOrAdd keeps the first entry if an Id repeats.
-                    bag.GetOrAdd(key, values.Split(new char[] {';'}));
+                    bag.GetOrAdd(key, values.Split(';'));
                 }
 
                 this.StartEnterOrReEnter(bag);
@@ -546,7 +546,7 @@ namespace Scan.UI
             }
             this.tsBtnExport.Enabled = false;
             // Each error row gives one sheet's page files, split on ';'.
-            var files =  this.enterDal.GetErrorExport().Rows.Cast<DataRow>().Select(x => x["文件"].ToString().Split(new char[] { ';' })).ToList();
+            var files =  this.enterDal.GetErrorExport().Rows.Cast<DataRow>().Select(x => x["文件"].ToString().Split(';')).ToList();
             var savePath = Application.StartupPath + @"\ImageError\";
             var zipName = @"异常图片.zip";
             // The ZIP is built off the UI thread. The save dialog must run on the UI thread, hence
@@ -787,19 +787,19 @@ namespace Scan.UI
             // before ScanningComplete are still entered.
             while (!scanBackgroundWorker.CancellationPending || scanBackgroundWorker.HasFile)
             {
-                var file = scanBackgroundWorker.GetPaperFiles();
-                if (file != null)
+                var files = scanBackgroundWorker.GetPaperFiles();
+                if (files != null)
                 {
                     try
                     {
-                        this.enterDal.Enter(paper, parameter, file, saveFilePath, 0);
+                        this.enterDal.Enter(paper, parameter, files, saveFilePath, 0);
                         
                         this.total++;
                     }
                     catch (Exception ex)
                     {
-                        this.enterDal.EnterError(string.Join(";", file));
-                        this.log.Error($"Scan-File:{ string.Join(";", file)} \r\n Scan-Excption:{ex} \r\n");
+                        this.enterDal.EnterError(string.Join(";", files));
+                        this.log.Error($"Scan-File:{ string.Join(";", files)} \r\n Scan-Excption:{ex} \r\n");
                     }
                 }
             }

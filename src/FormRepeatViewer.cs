@@ -138,12 +138,12 @@ namespace Scan.UI
 			// Rotates every page of the selected sheet and writes each one back over its own file.
 			// This relies on File listing paths in the same order as the tab pages; the sheet is
 			// then read again from the rotated images.
-			string[] file = paintTabSelected.File.Split(new char[] { ';' });
+			string[] files = paintTabSelected.File.Split(';');
 			for (int i = 0; i < paintTabSelected.TabPages.Count; i++)
 			{
 				PaintBox paintBox = (paintTabSelected.TabPages[i] as PaintPage).PaintBox;
 				paintBox.RotateFlip180();
-				paintBox.OriginalImage.Bitmap.Save(file[i]);
+				paintBox.OriginalImage.Bitmap.Save(files[i]);
 			}
 			// Re-reading here keeps the answers and exam code in line with the new orientation.
 			btnOK_Click(sender, e);
@@ -155,11 +155,9 @@ namespace Scan.UI
 			{
 				return;
 			}
-			PaintBox selectedPaintBox = paintTabSelected.SelectedPaintBox;
-			ToolStripItem toolStripItem = sender as ToolStripItem;
 			// The designer gives this button the Tag "Black" and the white button the Tag "White",
 			// and that Tag becomes the paint mode. With no Tag the mode is an empty string.
-			selectedPaintBox.GraphType = (toolStripItem.Tag ?? "").ToString();
+			paintTabSelected.SelectedPaintBox.GraphType = ((sender as ToolStripItem).Tag ?? "").ToString();
 		}
 
 		private void tsBtnWhite_Click(object sender, EventArgs e)
@@ -168,9 +166,7 @@ namespace Scan.UI
 			{
 				return;
 			}
-			PaintBox selectedPaintBox = paintTabSelected.SelectedPaintBox;
-			ToolStripItem toolStripItem = sender as ToolStripItem;
-			selectedPaintBox.GraphType = (toolStripItem.Tag ?? "").ToString();
+			paintTabSelected.SelectedPaintBox.GraphType = ((sender as ToolStripItem).Tag ?? "").ToString();
 		}
 
 		private void tsBtnSave_Click(object sender, EventArgs e)
@@ -191,40 +187,40 @@ namespace Scan.UI
 		{
 			if (paper.Length == 2)
 			{
-				FileInfo fileInfo = new FileInfo(paintTabSelected.File.Split(new char[] { ';' })[0]);
-				FileInfo fileInfo1 = new FileInfo(paintTabSelected.File.Split(new char[] { ';' })[1]);
-				string name = fileInfo.Name;
-				string str = fileInfo1.Name;
+				FileInfo file1 = new FileInfo(paintTabSelected.File.Split(';')[0]);
+				FileInfo file2 = new FileInfo(paintTabSelected.File.Split(';')[1]);
+				string name1 = file1.Name;
+				string name2 = file2.Name;
 				Computer computer = new Computer();
 				// RenameFile takes a bare name here, not a path. The temporary name must match the
 				// one rebuilt two lines below.
-				computer.FileSystem.RenameFile(fileInfo.FullName, string.Concat("AJQKXFMYJ==.", fileInfo.Extension));
-				computer.FileSystem.RenameFile(fileInfo1.FullName, name);
-				computer.FileSystem.RenameFile(string.Concat(fileInfo.DirectoryName, "\\AJQKXFMYJ==.", fileInfo.Extension), str);
+				computer.FileSystem.RenameFile(file1.FullName, "AJQKXFMYJ==." + file1.Extension);
+				computer.FileSystem.RenameFile(file2.FullName, name1);
+				computer.FileSystem.RenameFile(file1.DirectoryName + "\\AJQKXFMYJ==." + file1.Extension, name2);
 				// Reloads from the same path list in the same order. Because the files underneath
 				// have swapped, the pages and the recognition result swap with them.
 				paintTabSelected.BeginInvoke(new Action(() =>
 				{
-					paintTabSelected.Init(paper, parameter, paintTabSelected.File.Split(new char[] { ';' }));
+					paintTabSelected.Init(paper, parameter, paintTabSelected.File.Split(';'));
 					tbxExamcode.Text = paintTabSelected.Result.Code;
 					tbxErroMsg.Text = paintTabSelected.Result.ResultMsg;
 					tbxABType.Text = paintTabSelected.Result.AB;
-					DataTable auto = new DataTable();
-					auto.Columns.Add("Index");
-					auto.Columns.Add("Sm");
-					auto.Columns.Add("Answer");
+					DataTable dt = new DataTable();
+					dt.Columns.Add("Index");
+					dt.Columns.Add("Sm");
+					dt.Columns.Add("Answer");
 					foreach (Question question in paintTabSelected.Result.ObjectQuestion.Values)
 					{
-						DataRow dataRow = auto.NewRow();
+						DataRow dataRow = dt.NewRow();
 						dataRow["Index"] = question.Index;
 						// A DanDuoXuan of 0 is shown as single choice and any other value as
 						// multiple choice.
 						dataRow["Sm"] = (question.DanDuoXuan == 0 ? "单选" : "多选");
 						dataRow["Answer"] = question.Result;
-						auto.Rows.Add(dataRow);
+						dt.Rows.Add(dataRow);
 					}
-					dgvQuestion.DataSource = auto;
-				}), null);
+					dgvQuestion.DataSource = dt;
+				}));
 				return;
 			}
 			if (paper.Length != 2)
@@ -241,19 +237,19 @@ namespace Scan.UI
 			tbxExamcode.Text = paintTabSelected.Result.Code;
 			tbxErroMsg.Text = paintTabSelected.Result.ResultMsg;
 			tbxABType.Text = paintTabSelected.Result.AB;
-			DataTable auto = new DataTable();
-			auto.Columns.Add("Index");
-			auto.Columns.Add("Sm");
-			auto.Columns.Add("Answer");
+			DataTable dt = new DataTable();
+			dt.Columns.Add("Index");
+			dt.Columns.Add("Sm");
+			dt.Columns.Add("Answer");
 			foreach (Question value in paintTabSelected.Result.ObjectQuestion.Values)
 			{
-				DataRow dataRow = auto.NewRow();
+				DataRow dataRow = dt.NewRow();
 				dataRow["Index"] = value.Index;
 				dataRow["Sm"] = (value.DanDuoXuan == 0 ? "单选" : "多选");
 				dataRow["Answer"] = value.Result;
-				auto.Rows.Add(dataRow);
+				dt.Rows.Add(dataRow);
 			}
-			dgvQuestion.DataSource = auto;
+			dgvQuestion.DataSource = dt;
 			tbxName.Text = enterDal.SearchStudentName(tbxExamcode.Text.Trim());
 		}
 
@@ -304,24 +300,22 @@ namespace Scan.UI
 		private void btnFind_Click(object sender, EventArgs e)
 		{
 			FormStudent formStudent = FormStudent.Instance(token);
-			FormStudent formStudent1 = formStudent;
 			// When a student is picked, their exam code and name go into the boxes and the
 			// selected sheet is saved right away.
-			formStudent1.OnSaveStudented = (SaveStudent)Delegate.Combine(formStudent1.OnSaveStudented, new SaveStudent((string examcode, string name) =>
+			formStudent.OnSaveStudented += (examcode, name) =>
 			{
 				tbxExamcode.Text = examcode;
 				tbxName.Text = name;
 				btnSave_Click(sender, e);
-			}));
+			};
 			formStudent.Show();
 		}
 
 		private void tsBtnFileOpen_Click(object sender, EventArgs e)
 		{
-			string[] file = paintTabSelected.File.Split(new char[] { ';' });
+			string[] files = paintTabSelected.File.Split(';');
 			// "/select," makes Explorer open the folder with this page's file highlighted.
-			string str = string.Concat("/select,", file[paintTabSelected.SelectedIndex]);
-			Process.Start("Explorer", str);
+			Process.Start("Explorer", "/select," + files[paintTabSelected.SelectedIndex]);
 		}
 
 		/// <summary>
@@ -333,10 +327,10 @@ namespace Scan.UI
 			{
 				return;
 			}
-			for (int i = 0; i < paintTabSelected.File.Split(new char[] { ';' }).Length; i++)
+			for (int i = 0; i < paintTabSelected.File.Split(';').Length; i++)
 			{
-				string str = paintTabSelected.File.Split(new char[] { ';' })[i];
-				(paintTabSelected.TabPages[i] as PaintPage).PaintBox.LoadImage(new Image<Gray, byte>(str));
+				string file = paintTabSelected.File.Split(';')[i];
+				(paintTabSelected.TabPages[i] as PaintPage).PaintBox.LoadImage(new Image<Gray, byte>(file));
 			}
 		}
 
@@ -344,13 +338,13 @@ namespace Scan.UI
 		{
 			// Rotates only the page being shown and saves it. Unlike the 180° rotation, this does
 			// not re-read the answers.
-			string[] file = paintTabSelected.File.Split(new char[] { ';' });
+			string[] files = paintTabSelected.File.Split(';');
 			int selectedIndex = paintTabSelected.SelectedIndex;
 			if (selectedIndex >= 0)
 			{
 				PaintBox paintBox = (paintTabSelected.TabPages[selectedIndex] as PaintPage).PaintBox;
 				paintBox.RotateFlip90();
-				paintBox.OriginalImage.Bitmap.Save(file[selectedIndex]);
+				paintBox.OriginalImage.Bitmap.Save(files[selectedIndex]);
 			}
 		}
 
@@ -379,19 +373,19 @@ namespace Scan.UI
 			tbxExamcode.Text = paintTabSelected.Result.Code;
 			tbxErroMsg.Text = paintTabSelected.Result.ResultMsg;
 			tbxABType.Text = paintTabSelected.Result.AB;
-			DataTable auto = new DataTable();
-			auto.Columns.Add("Index");
-			auto.Columns.Add("Sm");
-			auto.Columns.Add("Answer");
+			DataTable dt = new DataTable();
+			dt.Columns.Add("Index");
+			dt.Columns.Add("Sm");
+			dt.Columns.Add("Answer");
 			foreach (Question value in paintTabSelected.Result.ObjectQuestion.Values)
 			{
-				DataRow dataRow = auto.NewRow();
+				DataRow dataRow = dt.NewRow();
 				dataRow["Index"] = value.Index;
 				dataRow["Sm"] = (value.DanDuoXuan == 0 ? "单选" : "多选");
 				dataRow["Answer"] = value.Result;
-				auto.Rows.Add(dataRow);
+				dt.Rows.Add(dataRow);
 			}
-			dgvQuestion.DataSource = auto;
+			dgvQuestion.DataSource = dt;
 		}
 
 		private void btnCancel_Click(object sender, EventArgs e)
@@ -403,7 +397,7 @@ namespace Scan.UI
 			if (MessageBox.Show("确认删除该记录吗?", "提示", MessageBoxButtons.YesNo) == DialogResult.Yes)
 			{
 				// Removes the record through an "id=" condition built from the tab's Key.
-				enterDal.Delete(string.Concat("id=", paintTabSelected.Key));
+				enterDal.Delete("id=" + paintTabSelected.Key);
 				if (paintTabSelected.Name == "tab1")
 				{
 					checked1 = true;
@@ -434,7 +428,7 @@ namespace Scan.UI
 			DataTable repeats = enterDal.GetRepeats(id, examCode);
 			if (repeats.Rows.Count > 0)
 			{
-				string str = repeats.Rows[0]["path"].ToString();
+				string firstFile = repeats.Rows[0]["path"].ToString();
 				// These assignments change only the locals used for the title and tab1. The fields
 				// set above keep the values that were passed in.
 				id = repeats.Rows[0]["id"].ToString();
@@ -442,8 +436,8 @@ namespace Scan.UI
 				name = repeats.Rows[0]["name"].ToString();
 				Text = string.Format(Tag.ToString(), name, examCode);
 				tab1.Key = id;
-				tab1.File = str;
-				Invoke(new Action(() => tab1.Init(paper, parameter, tab1.File.Split(new char[] { ';' }))));
+				tab1.File = firstFile;
+				Invoke(new Action(() => tab1.Init(paper, parameter, tab1.File.Split(';'))));
 			}
 			else
 			{
@@ -451,11 +445,11 @@ namespace Scan.UI
 			}
 			if (repeats.Rows.Count > 1)
 			{
-				string item = repeats.Rows[1]["id"].ToString();
-				string str1 = repeats.Rows[1]["path"].ToString();
-				tab2.Key = item;
-				tab2.File = str1;
-				Invoke(new Action(() => tab2.Init(paper, parameter, tab2.File.Split(new char[] { ';' }))));
+				string secondId = repeats.Rows[1]["id"].ToString();
+				string secondFile = repeats.Rows[1]["path"].ToString();
+				tab2.Key = secondId;
+				tab2.File = secondFile;
+				Invoke(new Action(() => tab2.Init(paper, parameter, tab2.File.Split(';'))));
 			}
 			else
 			{
