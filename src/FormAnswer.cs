@@ -127,11 +127,11 @@ namespace Scan.UI
             // return early when it is null.
             if (tsComboxSubject.ComboBox.SelectedValue.ToString() != "0")
             {
-                var t = tmpDal.GetModel();
-                if (t == null) paper = null;
-                else if (string.IsNullOrEmpty(t.Context))
+                var template = tmpDal.GetModel();
+                if (template == null) paper = null;
+                else if (string.IsNullOrEmpty(template.Context))
                     paper = null;
-                else paper = JsonConvert.DeserializeObject<Paper>(t.Context);
+                else paper = JsonConvert.DeserializeObject<Paper>(template.Context);
 
                 parameter = tmpDal.GetTemplateParameter();
  
@@ -396,7 +396,7 @@ namespace Scan.UI
                         compressImage = scanSettings.Resolution.ColourSetting ==
                                         ColorSetting.BlackAndWhite &&
                                         (Environment.OSVersion.Version.Major != 5 ||
-                                         !(Environment.OSVersion.Version.Minor == 1));
+                                         Environment.OSVersion.Version.Minor != 1);
                         // TransferImage writes every page into this folder.
                         if (!Directory.Exists(savePath)) Directory.CreateDirectory(savePath);
                     }

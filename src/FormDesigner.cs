@@ -199,8 +199,8 @@ namespace Scan.UI
             // paint box now shows.
             using (var img = new Bitmap(openFileDialog.FileName))
             {
-                var root = ImageTool.ImgToBase64String(img);
-                dal.SaveImg(index, root);
+                var base64 = ImageTool.ImgToBase64String(img);
+                dal.SaveImg(index, base64);
             }
         }
 
@@ -252,16 +252,16 @@ namespace Scan.UI
             // them.
             var graphs = new Graph[3];
 
-            var results =
+            var points =
                 tab.SelectedPaintBox.Graphs.GetGraphsByType("LocationPoint");
-            var picOuts = tab.SelectedPaintBox.Graphs.GetGraphsByType("LocationImage");
+            var images = tab.SelectedPaintBox.Graphs.GetGraphsByType("LocationImage");
             var abMs =
                             tab.SelectedPaintBox.Graphs.GetGraphsByType("ABM");
 
             var tags =
                 tab.SelectedPaintBox.Graphs.GetGraphsByType("TagImage");
-            results.CopyTo(graphs, 0);
-            picOuts.CopyTo(graphs, results.Length);
+            points.CopyTo(graphs, 0);
+            images.CopyTo(graphs, points.Length);
 
             var ret = false;
 
@@ -649,9 +649,9 @@ namespace Scan.UI
         {
             // The same renumbering as in the delete menu. For a LocationImage the visible name
             // lives on its outer frame, reached through ParentKey.
-            foreach (var index in ((Graph[])sender).Where(x => x.Type == "LocationImage" || x.Type == "LocationPoint"))
+            foreach (var graph in ((Graph[])sender).Where(x => x.Type == "LocationImage" || x.Type == "LocationPoint"))
             {
-                foreach (var loc in tab.SelectedPage.Location.Where(x => x != null && x.Property.Index > index.Property.Index))
+                foreach (var loc in tab.SelectedPage.Location.Where(x => x != null && x.Property.Index > graph.Property.Index))
                 {
                     loc.Property.Index--;
                     if (loc.Type == "LocationPoint")
@@ -822,11 +822,11 @@ namespace Scan.UI
             #region 文字定位
             if (graph.Type == "LocationImage")
             {
-                var length = tab.SelectedPaintBox.Graphs.GetGraphsByType("LocationPoint").Length;
-                var length2 = tab.SelectedPaintBox.Graphs.GetGraphsByType("LocationImage").Length;
+                var pointLength = tab.SelectedPaintBox.Graphs.GetGraphsByType("LocationPoint").Length;
+                var imageLength = tab.SelectedPaintBox.Graphs.GetGraphsByType("LocationImage").Length;
                 // These counts already include the graph just drawn, so a fourth anchor is removed
                 // again.
-                if ((length + length2) > 3)
+                if ((pointLength + imageLength) > 3)
                 {
                     tab.SelectedPaintBox.Graphs.Remove(graph);
                     MessageBox.Show(Resources.LocationLength, "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -842,7 +842,7 @@ namespace Scan.UI
                 // The drawn graph keeps a link to its outer frame; saving and deleting look the
                 // frame up through this key.
                 graph.ParentKey = g.Name;
-                graph.Property.Index = length + length2;
+                graph.Property.Index = pointLength + imageLength;
                 g.Property.Name = "定位点" + graph.Property.Index;
                 tab.SelectedPaintBox.Graphs.Add(g);
                 LoadTree();
@@ -978,7 +978,7 @@ namespace Scan.UI
 
             // The first character of the page name is the group code. Only pages sharing that code
             // are renumbered.
-            var page = node.Parent.Parent.Text.Substring(0, 1);
+            var code = node.Parent.Parent.Text.Substring(0, 1);
             var name = node.Parent.Text;
             if (name == "客观题")
             {
@@ -994,7 +994,7 @@ namespace Scan.UI
                 {
                     tab.Paper.Pages[node.Parent.Parent.Text].Graphs.Remove(graph);
                 }
-                foreach (var p in tab.Paper.Pages.Values.Where(x => x.Name.StartsWith(page)))
+                foreach (var p in tab.Paper.Pages.Values.Where(x => x.Name.StartsWith(code)))
                 {
                     // Links to the deleted choose question are cleared before the higher links are
                     // decremented. If the order were reversed, a link to index + 1 would drop to
@@ -1036,12 +1036,12 @@ namespace Scan.UI
                 // anchor itself. The remaining anchors shift down so their indexes and "定位点" names
                 // stay contiguous.
                 var graph = (Graph)node.Tag;
-                var num = graph.Property.Index;
+                var index = graph.Property.Index;
                 if (graph.ParentKey != null)
                     tab.Paper.Pages[node.Parent.Parent.Text].Graphs.Remove(graph.ParentKey);
                 tab.Paper.Pages[node.Parent.Parent.Text].Graphs.Remove(graph);
                 //对定位元素进行重新排序
-                foreach (var one in tab.Paper.Pages[node.Parent.Parent.Text].Location.Where(x => x != null && x.Property.Index > num))
+                foreach (var one in tab.Paper.Pages[node.Parent.Parent.Text].Location.Where(x => x != null && x.Property.Index > index))
                 {
                     one.Property.Index--;
                     if (one.Type == "LocationPoint")
@@ -1089,9 +1089,9 @@ namespace Scan.UI
             tab.SelectedPaintBox.RotateFlip90();
             // The rotated image replaces the stored image for this page, re-encoded as TIFF.
             var bitmap = tab.SelectedPaintBox.OriginalImage.ToBitmap();
-            var root = ImageTool.ImgToBase64String(bitmap, ImageFormat.Tiff);
+            var base64 = ImageTool.ImgToBase64String(bitmap, ImageFormat.Tiff);
             bitmap.Dispose();
-            dal.SaveImg(tab.SelectedIndex, root);
+            dal.SaveImg(tab.SelectedIndex, base64);
         }
 
         /// <summary>
@@ -1102,9 +1102,9 @@ namespace Scan.UI
             if (tab.SelectedPaintBox == null) return;
             tab.SelectedPaintBox.RotateFlip180();
             var bitmap = tab.SelectedPaintBox.OriginalImage.ToBitmap();
-            var root = ImageTool.ImgToBase64String(bitmap, ImageFormat.Tiff);
+            var base64 = ImageTool.ImgToBase64String(bitmap, ImageFormat.Tiff);
             bitmap.Dispose();
-            dal.SaveImg(tab.SelectedIndex, root);
+            dal.SaveImg(tab.SelectedIndex, base64);
         }
 
         /// <summary>

@@ -245,7 +245,7 @@ namespace Scan.UI
                             // OS version other than 5.1.
                             compressImage = scanSettings.Resolution.ColourSetting == ColorSetting.BlackAndWhite
                                                 && (Environment.OSVersion.Version.Major != 5 ||
-                                                    !(Environment.OSVersion.Version.Minor == 1));
+                                                    Environment.OSVersion.Version.Minor != 1);
                             //输出原始文件文件夹
                             if (!Directory.Exists(scanFilePath)) Directory.CreateDirectory(scanFilePath);
                             // There is one slot per page of the sheet. TransferImage fills the
@@ -345,19 +345,19 @@ namespace Scan.UI
             // rows (0) from error rows (1). Cell columns are named after the inner grid plus a
             // suffix.
             int type = dv.Parent.Name == "dgvNormal" ? 0 : 1;
-            var idV = dv.Rows[e.RowIndex].Cells[dv.Name + "Id"].Value.ToString();
+            var id = dv.Rows[e.RowIndex].Cells[dv.Name + "Id"].Value.ToString();
             var file = dv.Rows[e.RowIndex].Cells[dv.Name + "文件"].Value.ToString();
             var name = dv.Rows[e.RowIndex].Cells[dv.Name + "姓名"].Value.ToString();
             // The row index is kept so the same position can be selected again after the reload.
             // The row may be gone if the viewer changed or removed the record.
-            int id = e.RowIndex;
-            FormViewer f = new FormViewer(currentToken, idV, name, file, paper, parameter, saveFilePath, SaveFormat, type);
+            int rowIndex = e.RowIndex;
+            FormViewer f = new FormViewer(currentToken, id, name, file, paper, parameter, saveFilePath, SaveFormat, type);
             f.ShowDialog();
 
             LoadNormalAndErrorData();
-            if (dv.Rows.Count > id)
+            if (dv.Rows.Count > rowIndex)
             {
-                var cell = dv.Rows[id].Cells.Cast<DataGridViewCell>().FirstOrDefault(x => x.Visible);
+                var cell = dv.Rows[rowIndex].Cells.Cast<DataGridViewCell>().FirstOrDefault(x => x.Visible);
                 if (cell != null) dv.CurrentCell = cell;
             }
         }
@@ -366,12 +366,12 @@ namespace Scan.UI
         {
             if (ValidateState())
             {
-                FolderBrowserDialog af = new FolderBrowserDialog();
-                if (af.ShowDialog() == DialogResult.OK)
+                FolderBrowserDialog dialog = new FolderBrowserDialog();
+                if (dialog.ShowDialog() == DialogResult.OK)
                 {
                     Dictionary<string, List<string>> bag = new Dictionary<string, List<string>>();
                     //检查文件是否合法
-                    if (!Common.FileStrings(af.SelectedPath, paper.Length, ref bag, true))
+                    if (!Common.FileStrings(dialog.SelectedPath, paper.Length, ref bag, true))
                     {
                         return;
                     }
@@ -461,7 +461,7 @@ namespace Scan.UI
                 // The stop flag is read before each sheet. state.Stop keeps further sheets from
                 // starting, and the sheet that saw the flag is not entered either. Each sheet
                 // gets its own clone of paper because up to six run at once.
-                Parallel.ForEach(bag, new ParallelOptions { MaxDegreeOfParallelism = 6 },
+                Parallel.ForEach(bag, new ParallelOptions { MaxDegreeOfParallelism = MaxDegreeOfParallelism },
                                  (item, state) =>
                                  {
                                      try
@@ -754,7 +754,7 @@ namespace Scan.UI
                                               // times is bumped on the worker after each row and
                                               // shown through Invoke, giving "3/10" after the
                                               // third of ten rows.
-                                              int j = times++;
+                                              times++;
                                               Invoke(new Action(() =>
                                                               {
                                                                   load.Msg(string.Format("正在加载异常数据 {0}/{1} ... ...", times, dataTable.Rows.Count));
@@ -812,7 +812,7 @@ namespace Scan.UI
                     {
                         enterDal.EnterError(string.Join(";", files));
                         log.Error(string.Format("Scan-File:{0} \r\n Scan-Excption:{1} \r\n",
-                                                (object)string.Join(";", files), ex));
+                                                string.Join(";", files), ex));
                     }
                 }
             }

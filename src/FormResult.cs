@@ -39,7 +39,7 @@ namespace Scan.UI
 
                 // Copy before the objective table is trimmed and renamed, so the subjective pass
                 // below still finds the original ExamCode, AB, 图片 and SavePath columns.
-                DataTable obj = data.Copy();
+                DataTable subjective = data.Copy();
                 // Enumerate a clone's columns because removing from the collection being
                 // enumerated would throw.
                 foreach (DataColumn column in data.Clone().Columns)
@@ -71,27 +71,27 @@ namespace Scan.UI
                 #endregion
 
                 #region 主观题
-                foreach (DataColumn column in obj.Clone().Columns)
+                foreach (DataColumn column in subjective.Clone().Columns)
                 {
                     // 图片 and SavePath are kept because the designer's 图片 and 路径 columns bind to
                     // them.
                     if (column.ColumnName != "ExamCode" && column.ColumnName != "AB" && column.ColumnName != "图片" && column.ColumnName != "SavePath" && !column.ColumnName.StartsWith("sub_"))
                     {
-                        obj.Columns.Remove(column.ColumnName);
+                        subjective.Columns.Remove(column.ColumnName);
                     }
                     else
                     {
                         if (column.ColumnName == "ExamCode")
                         {
-                            obj.Columns[column.ColumnName].ColumnName = "考号";
+                            subjective.Columns[column.ColumnName].ColumnName = "考号";
                         }
                         if (column.ColumnName == "AB")
                         {
-                            obj.Columns[column.ColumnName].ColumnName = "AB卷";
+                            subjective.Columns[column.ColumnName].ColumnName = "AB卷";
                         }
                     }
                 }
-                dgvSubjective.DataSource = obj;
+                dgvSubjective.DataSource = subjective;
 
                 #endregion
             }

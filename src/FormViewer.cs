@@ -180,14 +180,14 @@ namespace Scan.UI
         /// </summary>
         private void tsBtnFlip180_Click(object sender, EventArgs e)
         {
-            string[] bs = path.Split(';');
+            string[] paths = path.Split(';');
             for (int i = 0; i < tab.TabPages.Count; i++)
             {
                 PaintBox pb = (tab.TabPages[i] as PaintPage).PaintBox;
                 pb.RotateFlip180();
                 // Overwrites the page's file on disk. Page i is saved to path entry i, so the tab
                 // pages and the path entries must match in count and order.
-                pb.OriginalImage.Bitmap.Save(bs[i]);
+                pb.OriginalImage.Bitmap.Save(paths[i]);
             }
             // Recognition is run again on the rotated images, so the code, AB type and answer grid
             // follow the new orientation.
@@ -274,7 +274,7 @@ namespace Scan.UI
                         dt.Rows.Add(dr);
                     }
                     this.dgvQuestion.DataSource = dt;
-                }), null);
+                }));
                 return;
             }
             MessageBox.Show("当前试卷页数不支持正反对调", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -305,7 +305,7 @@ namespace Scan.UI
                     dt.Rows.Add(dr);
                 }
                 this.dgvQuestion.DataSource = dt;
-            }), null);
+            }));
         }
         /// <summary>
         /// 重新识别
@@ -355,11 +355,11 @@ namespace Scan.UI
         /// </summary>
         private void btnSave_Click(object sender, EventArgs e)
         {
-            Result temp = tab.Result;
+            Result result = tab.Result;
             // An empty exam code is stored as "#". The record is then saved with both the
             // original-image path and the page paths.
-            temp.Code = string.IsNullOrEmpty(tbxExamcode.Text) ? "#" : tbxExamcode.Text;
-            enterDal.EnterResave(int.Parse(this.id), temp, filePath, path);
+            result.Code = string.IsNullOrEmpty(tbxExamcode.Text) ? "#" : tbxExamcode.Text;
+            enterDal.EnterResave(int.Parse(this.id), result, filePath, path);
             btnNext_Click(sender, e);
         }
         private void tbxExamcode_KeyPress(object sender, KeyPressEventArgs e)
@@ -419,7 +419,7 @@ namespace Scan.UI
                     dtt.Rows.Add(dr2);
                 }
                 this.dgvQuestion.DataSource = dtt;
-            }), null);
+            }));
         }
         /// <summary>
         /// 查找学生
@@ -440,10 +440,10 @@ namespace Scan.UI
 
         private void tsBtnFileOpen_Click(object sender, EventArgs e)
         {
-            string path1 = path.Split(';')[tab.SelectedIndex];
+            string file = path.Split(';')[tab.SelectedIndex];
             // The "/select," argument opens Explorer with the selected page's file highlighted.
             // The quotes keep paths with spaces in one piece.
-            Process.Start("Explorer", "/select,\"" + path1 + "\"");
+            Process.Start("Explorer", "/select,\"" + file + "\"");
         }
         /// <summary>
         /// 查看原图
@@ -466,7 +466,7 @@ namespace Scan.UI
         /// </summary>
         private void tsBtnFlip90_Click(object sender, EventArgs e)
         {
-            string[] bs = path.Split(';');
+            string[] paths = path.Split(';');
             int index = tab.SelectedIndex;
             if (index >= 0)
             {
@@ -474,7 +474,7 @@ namespace Scan.UI
                 // Only the selected page is rotated and saved to its own file. Unlike the 180°
                 // rotation, this does not re-recognise.
                 pb.RotateFlip90();
-                pb.OriginalImage.Bitmap.Save(bs[index]);
+                pb.OriginalImage.Bitmap.Save(paths[index]);
             }
         }
 

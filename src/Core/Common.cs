@@ -15,14 +15,14 @@ namespace Scan.Core
 
         /// <summary>
         /// 读取文件夹中的图片（按文件名即扫描顺序）放入 bag，键为文件夹；
-        /// 没有图片或图片数不是每份页数的整数倍时返回 false，flag 为 true 时提示
+        /// 没有图片或图片数不是每份页数的整数倍时返回 false，showMessage 为 true 时提示
         /// </summary>
-        public static bool FileStrings(this string folder, int pagesPerSheet, ref Dictionary<string, List<string>> bag, bool flag)
+        public static bool FileStrings(this string folder, int pagesPerSheet, ref Dictionary<string, List<string>> bag, bool showMessage)
         {
             if (bag == null) bag = new Dictionary<string, List<string>>();
             if (!Directory.Exists(folder))
             {
-                return Fail("文件夹不存在：" + folder, flag);
+                return Fail("文件夹不存在：" + folder, showMessage);
             }
             var files = Directory.GetFiles(folder)
                 .Where(x => ImageExtensions.Contains(Path.GetExtension(x).ToLowerInvariant()))
@@ -30,11 +30,11 @@ namespace Scan.Core
                 .ToList();
             if (files.Count == 0)
             {
-                return Fail("文件夹中没有图片文件（tif、png、jpg）", flag);
+                return Fail("文件夹中没有图片文件（tif、png、jpg）", showMessage);
             }
             if (files.Count % pagesPerSheet != 0)
             {
-                return Fail(string.Format("文件夹中有 {0} 张图片，不是每份 {1} 页的整数倍", files.Count, pagesPerSheet), flag);
+                return Fail(string.Format("文件夹中有 {0} 张图片，不是每份 {1} 页的整数倍", files.Count, pagesPerSheet), showMessage);
             }
             bag[folder] = files;
             return true;
@@ -53,9 +53,9 @@ namespace Scan.Core
             return bag;
         }
 
-        private static bool Fail(string message, bool flag)
+        private static bool Fail(string message, bool showMessage)
         {
-            if (flag)
+            if (showMessage)
             {
                 MessageBox.Show(message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }

@@ -26,13 +26,13 @@ namespace Scan.Core
 
         /// <summary>
         /// Moves every LocationPoint among the graphs (others and nulls skipped) onto the filled dark
-        /// square within x pixels of where it was drawn; true when all of them were found.
+        /// square within range pixels of where it was drawn; true when all of them were found.
         /// </summary>
-        public static bool FindShapeAnchor(Image<Gray, byte> image, Graph[] graphs, float x)
+        public static bool FindShapeAnchor(Image<Gray, byte> image, Graph[] graphs, float range)
         {
             var found = true;
             foreach (var graph in graphs.Where(g => g != null && g.Type == "LocationPoint"))
-                found &= FindShape(image, graph, (int)x);
+                found &= FindShape(image, graph, (int)range);
             return found;
         }
 
